@@ -511,7 +511,7 @@ public class CarCtrl : CarBase {
 
         // The failure type depends on `isDiedByTruck`, which must be set before the player
         // declines.
-        RaceManager.failedType = isDiedByTruck ? RaceManager.FailedType.TruckCollide : RaceManager.FailedType.CarCollide;
+        RaceManager.failedType = isDiedByTruck ? RaceManager.FailedType.HPTruck : RaceManager.FailedType.HP;
         RaceManager.instance.RaceFailed();
 
         // Disabling the component stops Update and FixedUpdate for this car after the race fails.

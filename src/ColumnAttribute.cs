@@ -1,3 +1,4 @@
+using TableData.Base.Attribute;
 using System;
 
 [AttributeUsage(AttributeTargets.Property, AllowMultiple = true, Inherited = true)]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using SQLite4Unity3d;
 using UnityEngine.SceneManagement;
 
 public class GameManager : GameCtrlBase

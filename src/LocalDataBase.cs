@@ -1,3 +1,4 @@
+using TableData.Base.Attribute;
 class LocalDataBase
 {
     private static SqliteDatabase dynamicdb;
@@ -28,11 +29,11 @@ class LocalDataBase
 
     public static SqliteDatabase GetDatabase(DataBaseName dbName)
     {
-        return (dbName == DataBaseName.static_db) ? Staticdb : Dynamicdb;
+        return (dbName == DataBaseName.staticdb) ? Staticdb : Dynamicdb;
     }
 
     public static string GetDatabaseName(DataBaseName dbName)
     {
-        return (dbName == DataBaseName.static_db) ? "static_db.sqlite" : "dynamic_db.sqlite";
+        return (dbName == DataBaseName.staticdb) ? "static_db.sqlite" : "dynamic_db.sqlite";
     }
 }

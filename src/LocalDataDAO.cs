@@ -1,3 +1,4 @@
+using TableData.Base.Attribute;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -1,3 +1,4 @@
+using TableData.Base.Attribute;
 using System;
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

@@ -14,7 +14,7 @@ public class UIGuideManager : GameCtrlBase {
     private int index;
     private System.Action onClick;
 
-    public static GameObject OpenUIGuidePanel(GameObject _parent, int _index, System.Action _onClick, System.Action _onClose) {
+    public static GameObject OpenUIGuidePanel(GameObject _parent, int _index, System.Action _onClick, System.Action _onClose = null) {
         GameObject mGo = NGUITools.AddChild(_parent, Resources.Load<GameObject>("MainMenuUI/UIGuidePanel"));
         mGo.name = "UIGuidePanel";
         UIGuideManager mComponent = mGo.GetComponent<UIGuideManager>();

@@ -8,7 +8,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AssemblyCSharp;
 using System;
 
 public class UIManager : GameCtrlBase
@@ -258,7 +257,7 @@ public class UIManager : GameCtrlBase
 	/// <param name="from">位置动画的起始位置.</param>
 	/// <param name="to">位置动画的终点位置.</param>
 	/// <param name="action">执行玩动画后的回调函数.</param>
-	public static void PanelTweenPosition(GameObject panel,float time,Vector3 from, Vector3 to, Action action)
+	public static void PanelTweenPosition(GameObject panel,float time,Vector3 from, Vector3 to, Action action = null)
 	{
 		// Runs for time seconds starting now. On finish, action runs and the tween component is
 		// destroyed so the next call starts a fresh one.
@@ -274,7 +273,7 @@ public class UIManager : GameCtrlBase
 		});		
 	}
 	
-	public static void PanelTweenAlpha(GameObject panel, float time, float delay, float from, float to, Action action)
+	public static void PanelTweenAlpha(GameObject panel, float time, float delay, float from, float to, Action action = null)
 	{
 		// Same pattern as PanelTweenPosition, waiting delay seconds before the fade starts.
 		TweenAlpha tween = UITweener.Begin<TweenAlpha>(panel,time,0f);
@@ -290,7 +289,7 @@ public class UIManager : GameCtrlBase
 		});		
 	}
 	
-	public static void PanelTweenScale(GameObject panel, float time, Vector3 from, Vector3 to, Action action)
+	public static void PanelTweenScale(GameObject panel, float time, Vector3 from, Vector3 to, Action action = null)
 	{
 		TweenScale tween = UITweener.Begin<TweenScale>(panel,time,0f);
 		tween.from = from;

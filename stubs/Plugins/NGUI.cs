@@ -1,0 +1,323 @@
+// Stand-in for the NGUI interface package: only the members the game's scripts call, written from
+// those callers. Widgets hold their text, sprite, colour and size; nothing is drawn. A tap from the
+// host (UICamera.Tap) sends OnPress and OnClick to the tapped object, which buttons and event
+// triggers turn into their EventDelegate lists.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class NGUITools
+{
+    public static GameObject AddChild(GameObject parent)
+    {
+        GameObject go = new GameObject();
+        if (parent != null) { go.transform.SetParent(parent.transform, false); go.layer = parent.layer; }
+        return go;
+    }
+
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        GameObject go = (GameObject)Object.Instantiate(prefab, parent != null ? parent.transform : null, false);
+        go.name = prefab.name;
+        Transform t = go.transform;
+        t.localPosition = Vector3.zero;
+        t.localRotation = Quaternion.identity;
+        t.localScale = Vector3.one;
+        return go;
+    }
+
+    /// <summary>Sets the flag on the object and everything below it.</summary>
+    public static void SetActive(GameObject go, bool state)
+    {
+        if (go == null) return;
+        if (state) foreach (Transform c in go.transform) SetActiveChildren(c.gameObject);
+        go.SetActive(state);
+    }
+    static void SetActiveChildren(GameObject go)
+    {
+        foreach (Transform c in go.transform) SetActiveChildren(c.gameObject);
+        go.SetActive(true);
+    }
+
+    /// <summary>Both ends included.</summary>
+    public static int RandomRange(int min, int max)
+    {
+        return min == max ? min : UnityEngine.Random.Range(min, max + 1);
+    }
+}
+
+public static class Localization
+{
+    public static string language { get; set; }
+}
+
+[Serializable]
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    public MonoBehaviour target;
+    public string methodName;
+    public string stringArg;
+    public Object objectArg;
+    [NonSerialized] Callback callback;
+
+    public EventDelegate() { }
+    public EventDelegate(Callback call) { callback = call; }
+    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+
+    public void Execute()
+    {
+        if (callback != null) { callback(); return; }
+        if (target == null || string.IsNullOrEmpty(methodName)) return;
+        MethodInfo m = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (m == null) throw new MissingMethodException(target.GetType().Name, methodName);
+        object[] args = null;
+        if (m.GetParameters().Length == 1)
+            args = new object[] { m.GetParameters()[0].ParameterType == typeof(string) ? (object)stringArg : objectArg };
+        try { m.Invoke(target, args); }
+        catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        foreach (EventDelegate d in list.ToList()) d.Execute();
+    }
+    public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
+}
+
+public abstract class UIRect : MonoBehaviour
+{
+    public abstract float alpha { get; set; }
+}
+
+public class UIWidget : UIRect
+{
+    public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
+
+    public Color color = Color.white;
+    public int width = 100;
+    public int height = 100;
+    public int depth;
+    public AspectRatioSource keepAspectRatio;
+
+    public override float alpha { get { return color.a; } set { color.a = value; } }
+    public virtual void MakePixelPerfect() { }
+}
+
+public class UILabel : UIWidget
+{
+    public string text = "";
+}
+
+public class UISprite : UIWidget
+{
+    public string spriteName = "";
+    public float fillAmount = 1;
+}
+
+public class UI2DSprite : UIWidget
+{
+    public Sprite sprite2D;
+}
+
+public class UIPanel : UIRect
+{
+    public float panelAlpha = 1;
+    public int depth;
+    public Vector2 clipOffset;
+    public override float alpha { get { return panelAlpha; } set { panelAlpha = value; } }
+}
+
+public class UIButton : MonoBehaviour
+{
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    public bool isEnabled = true;
+
+    void OnClick()
+    {
+        if (isEnabled && enabled) EventDelegate.Execute(onClick);
+    }
+}
+
+public class UIEventTrigger : MonoBehaviour
+{
+    public List<EventDelegate> onPress = new List<EventDelegate>();
+    public List<EventDelegate> onRelease = new List<EventDelegate>();
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    void OnPress(bool pressed)
+    {
+        if (enabled) EventDelegate.Execute(pressed ? onPress : onRelease);
+    }
+    void OnClick()
+    {
+        if (enabled) EventDelegate.Execute(onClick);
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    public static GameObject selectedObject;
+    public static RaycastHit lastHit;
+
+    [RuntimeInitializeOnLoadMethod]
+    static void Register() { Host.tapHandler = Tap; }
+
+    /// <summary>A tap: press, release, then click. An object whose colliders are all off takes no tap.</summary>
+    public static void Tap(GameObject go)
+    {
+        Collider[] colliders = go.GetComponents<Collider>();
+        Collider hit = colliders.FirstOrDefault(c => c.enabled);
+        if (colliders.Length > 0 && hit == null) return;
+        selectedObject = go;
+        lastHit = new RaycastHit { collider = hit, point = go.transform.position };
+        go.SendMessage("OnPress", true);
+        go.SendMessage("OnPress", false);
+        go.SendMessage("OnClick");
+    }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+    public void ResetPosition() { }
+}
+
+public class UIDragScrollView : MonoBehaviour
+{
+    public UIScrollView scrollView;
+}
+
+public class UIGrid : MonoBehaviour
+{
+    public enum Arrangement { Horizontal, Vertical }
+    public enum Sorting { None, Alphabetic }
+
+    public Arrangement arrangement;
+    public Sorting sorting;
+    public float cellWidth = 200;
+    public float cellHeight = 200;
+    public int maxPerLine;
+    public bool hideInactive = true;
+    public bool repositionNow;
+
+    void Start() { Reposition(); }
+
+    void Update()
+    {
+        if (repositionNow) { repositionNow = false; Reposition(); }
+    }
+
+    /// <summary>Lays the active children out in cells, in sibling or name order.</summary>
+    public void Reposition()
+    {
+        List<Transform> list = transform.Cast<Transform>().Where(t => !hideInactive || t.gameObject.activeSelf).ToList();
+        if (sorting == Sorting.Alphabetic) list = list.OrderBy(t => t.name, StringComparer.Ordinal).ToList();
+        for (int i = 0; i < list.Count; i++)
+        {
+            int line = maxPerLine > 0 ? i / maxPerLine : 0, cell = maxPerLine > 0 ? i % maxPerLine : i;
+            list[i].localPosition = arrangement == Arrangement.Horizontal
+                ? new Vector3(cell * cellWidth, -line * cellHeight, 0)
+                : new Vector3(line * cellWidth, -cell * cellHeight, 0);
+        }
+    }
+}
+
+public abstract class UITweener : MonoBehaviour
+{
+    public enum Style { Once, Loop, PingPong }
+
+    public Style style;
+    public float duration = 1;
+    public float delay;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    float factor;
+    int direction = 1;
+    float startTime = -1;
+
+    public float tweenFactor { get { return factor; } }
+
+    public static T Begin<T>(GameObject go, float duration) where T : UITweener { return Begin<T>(go, duration, 0); }
+    public static T Begin<T>(GameObject go, float duration, float delay) where T : UITweener
+    {
+        T tween = go.GetComponent<T>() ?? go.AddComponent<T>();
+        tween.duration = duration;
+        tween.delay = delay;
+        tween.factor = 0;
+        tween.direction = 1;
+        tween.startTime = Time.time + delay;
+        tween.enabled = true;
+        return tween;
+    }
+
+    public void AddOnFinished(EventDelegate.Callback callback) { onFinished.Add(new EventDelegate(callback)); }
+    public void AddOnFinished(EventDelegate del) { onFinished.Add(del); }
+
+    void OnEnable() { if (startTime < 0) startTime = Time.time + delay; }
+    void OnDisable() { startTime = -1; }
+
+    public void PlayForward() { Play(1); }
+    public void PlayReverse() { Play(-1); }
+    void Play(int dir)
+    {
+        direction = dir;
+        startTime = Time.time + delay;
+        enabled = true;
+    }
+
+    public void ResetToBeginning()
+    {
+        factor = direction > 0 ? 0 : 1;
+        startTime = Time.time + delay;
+        OnUpdate(factor);
+    }
+
+    void Update()
+    {
+        if (Time.time < startTime) return;
+        factor += direction * (duration > 0 ? Time.deltaTime / duration : 1);
+        bool finished = false;
+        if (style == Style.Loop) { if (factor > 1) factor -= 1; }
+        else if (style == Style.PingPong)
+        {
+            if (factor > 1) { factor = 2 - factor; direction = -1; }
+            else if (factor < 0) { factor = -factor; direction = 1; }
+        }
+        else if (factor >= 1 || factor <= 0) { factor = Mathf.Clamp01(factor); finished = true; }
+        OnUpdate(factor);
+        if (finished)
+        {
+            enabled = false;
+            EventDelegate.Execute(onFinished);
+        }
+    }
+
+    protected abstract void OnUpdate(float f);
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from, to;
+    protected override void OnUpdate(float f) { transform.localPosition = from + (to - from) * f; }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one, to = Vector3.one;
+    protected override void OnUpdate(float f) { transform.localScale = from + (to - from) * f; }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1, to = 1;
+    protected override void OnUpdate(float f)
+    {
+        UIRect rect = GetComponent<UIRect>();
+        if (rect != null) rect.alpha = from + (to - from) * f;
+    }
+}

@@ -1,0 +1,366 @@
+// The stand-in engine's own host-facing API (not part of Unity): it keeps the live objects, runs
+// frames on simulated time (Update, coroutines, LateUpdate, fixed 0.02 s steps with the plain
+// physics), sends the lifecycle messages by reflection and applies Destroy at the end of a frame.
+// The console player and the tests drive the game through it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<Object> destroyQueue = new List<Object>();
+        internal static readonly List<KeyValuePair<float, Object>> delayedDestroys = new List<KeyValuePair<float, Object>>();
+        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        internal static int activeScene;
+        internal static bool inFrame;
+        internal static int pendingScene = -1;
+
+        /// <summary>Length of one frame of simulated time, in seconds.</summary>
+        public static float frameTime = 1f / 30f;
+        /// <summary>Set by Application.Quit.</summary>
+        public static bool quitRequested;
+        /// <summary>Every exception a game script threw inside a message or coroutine.</summary>
+        public static readonly List<Exception> errors = new List<Exception>();
+        /// <summary>What a tap on a UI object does; NGUI's UICamera stand-in sets it.</summary>
+        public static Action<GameObject> tapHandler;
+
+        internal static void Register(GameObject g) { objects.Add(g); }
+        public static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed).ToList(); }
+        public static IEnumerable<GameObject> Roots() { return AllObjects().Where(g => g.transform.parent == null); }
+
+        public static string PathOf(GameObject g)
+        {
+            string path = g.name;
+            for (Transform t = g.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return path;
+        }
+
+        /// <summary>The active object at this path from a root, or whose path ends with it.</summary>
+        public static GameObject Find(string path)
+        {
+            path = path.Trim('/');
+            List<GameObject> live = AllObjects().Where(g => g.activeInHierarchy).ToList();
+            return live.FirstOrDefault(g => PathOf(g) == path) ?? live.FirstOrDefault(g => PathOf(g).EndsWith("/" + path));
+        }
+
+        /// <summary>A tap on a UI object, as the touch input would give it.</summary>
+        public static void Tap(GameObject g)
+        {
+            if (tapHandler != null) tapHandler(g);
+            else g.SendMessage("OnClick");
+        }
+
+        /// <summary>
+        /// Starts a game as Unity's player does: runs the [RuntimeInitializeOnLoadMethod] methods
+        /// of the game's assembly and the assemblies it references, then loads build scene 0.
+        /// </summary>
+        public static void Boot(Assembly game)
+        {
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+            System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+            Reset();
+            var assemblies = game.GetReferencedAssemblies().Select(Assembly.Load).Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "UnityEngine")).ToList();
+            assemblies.Add(game);
+            foreach (Assembly a in assemblies)
+                foreach (Type t in a.GetTypes())
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))) m.Invoke(null, null);
+            SceneManager.LoadScene(0);
+        }
+
+        /// <summary>Runs frames until the given simulated seconds have passed.</summary>
+        public static void Run(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / frameTime));
+            for (int i = 0; i < frames && !quitRequested; i++) Frame();
+        }
+
+        /// <summary>Destroys every object and resets time, input and scenes (for a fresh start).</summary>
+        public static void Reset()
+        {
+            foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
+            objects.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); errors.Clear();
+            Time.Reset(); Input.Reset(); SceneManager.Reset(); PlayerPrefs.Reload();
+            quitRequested = false; pendingScene = -1; activeScene = 0;
+        }
+
+        public static void Frame()
+        {
+            inFrame = true;
+            Time.BeginFrame(frameTime);
+            while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-6f)
+            {
+                Time.fixedTime += Time.fixedDeltaTime;
+                Time.inFixedStep = true;
+                Broadcast("FixedUpdate");
+                Resume(w => w is WaitForFixedUpdate);
+                Physics.Step(Time.fixedDeltaTime);
+                Time.inFixedStep = false;
+            }
+            foreach (Behaviour b in Live().Where(b => !b.started).ToList())
+                if (b.isActiveAndEnabled && !b.destroyed && !b.started) { b.started = true; Invoke(b, "Start", null); }
+            Broadcast("Update");
+            foreach (MonoBehaviour m in Live().OfType<MonoBehaviour>().ToList())
+            {
+                foreach (var inv in m.invokes.Where(i => i.Key <= Time.time).ToList())
+                {
+                    m.invokes.Remove(inv);
+                    if (!m.destroyed) Invoke(m, inv.Value, null);
+                }
+            }
+            Resume(w => !(w is WaitForEndOfFrame) && !(w is WaitForFixedUpdate));
+            Broadcast("LateUpdate");
+            Resume(w => w is WaitForEndOfFrame);
+            foreach (var d in delayedDestroys.Where(d => d.Key <= Time.time).ToList()) { delayedDestroys.Remove(d); destroyQueue.Add(d.Value); }
+            while (destroyQueue.Count > 0)
+            {
+                List<Object> list = destroyQueue.ToList(); destroyQueue.Clear();
+                foreach (Object o in list) DestroyNow(o);
+            }
+            Input.EndFrame();
+            Time.frameCount++;
+            inFrame = false;
+            if (pendingScene >= 0) { int s = pendingScene; pendingScene = -1; SceneManager.DoLoad(s); }
+        }
+
+        static IEnumerable<Behaviour> Live()
+        {
+            return objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).Where(b => b.awoken);
+        }
+
+        static void Broadcast(string message)
+        {
+            foreach (Behaviour b in Live().ToList())
+                if (b.isActiveAndEnabled && !b.destroyed && b.started) Invoke(b, message, null);
+        }
+
+        static void Resume(Func<object, bool> kind)
+        {
+            foreach (MonoBehaviour m in objects.Where(g => !g.destroyed).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+            {
+                foreach (Coroutine c in m.coroutines.ToList())
+                {
+                    if (c.done || m.destroyed || !m.gameObject.activeInHierarchy) continue;
+                    object w = c.waitingOn;
+                    if (!kind(w)) continue;
+                    bool ready;
+                    if (w is Deadline) ready = ((Deadline)w).Due() && c.frame < Time.frameCount;
+                    else if (w is Coroutine) ready = ((Coroutine)w).done;
+                    else if (w is WWW) ready = ((WWW)w).isDone;
+                    else if (w is WaitForEndOfFrame || w is WaitForFixedUpdate) ready = true;
+                    else ready = c.frame < Time.frameCount;
+                    if (ready) RunCoroutine(c, null);
+                }
+                m.coroutines.RemoveAll(c => c.done);
+            }
+        }
+
+        class Deadline
+        {
+            readonly float at; readonly bool real;
+            public Deadline(float seconds, bool real) { this.real = real; at = (real ? Time.unscaledTime : Time.time) + seconds; }
+            public bool Due() { return (real ? Time.unscaledTime : Time.time) >= at - 1e-5f; }
+        }
+
+        internal static void RunCoroutine(Coroutine c, object unused)
+        {
+            while (!c.done)
+            {
+                if (c.owner.destroyed) { c.done = true; break; }
+                IEnumerator top = c.stack.Peek();
+                bool moved;
+                try { moved = top.MoveNext(); }
+                catch (Exception e) { LogError(e); c.done = true; break; }
+                if (!moved)
+                {
+                    c.stack.Pop();
+                    if (c.stack.Count == 0) c.done = true;
+                    continue;
+                }
+                object y = top.Current;
+                if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
+                if (y is WaitForSeconds) y = new Deadline(((WaitForSeconds)y).seconds, false);
+                else if (y is WaitForSecondsRealtime) y = new Deadline(((WaitForSecondsRealtime)y).seconds, true);
+                c.waitingOn = y;
+                c.frame = Time.frameCount;
+                break;
+            }
+            if (c.done) c.owner.coroutines.Remove(c);
+        }
+
+        internal static MethodInfo FindMethod(Type type, string name)
+        {
+            string key = type.FullName + ":" + name;
+            MethodInfo m;
+            if (methods.TryGetValue(key, out m)) return m;
+            for (Type t = type; t != null && m == null; t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethod)
+                    .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+            methods[key] = m;
+            return m;
+        }
+
+        /// <summary>Sends a message to one component: the method of that name with no or one argument.</summary>
+        public static void Invoke(Component c, string name, object arg)
+        {
+            MethodInfo m = FindMethod(c.GetType(), name);
+            if (m == null) return;
+            ParameterInfo[] ps = m.GetParameters();
+            object[] args = ps.Length == 0 ? null : new[] { arg };
+            object result;
+            try { result = m.Invoke(c, args); }
+            catch (TargetInvocationException e) { LogError(e.InnerException); return; }
+            catch (ArgumentException e) { LogError(e); return; }
+            if (result is IEnumerator && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+        }
+
+        internal static void LogError(Exception e)
+        {
+            errors.Add(e);
+            Debug.LogException(e);
+        }
+
+        static IEnumerable<GameObject> Subtree(GameObject g)
+        {
+            yield return g;
+            foreach (Transform c in g.transform.children.ToList())
+                foreach (GameObject x in Subtree(c.gameObject)) yield return x;
+        }
+
+        /// <summary>Awake and OnEnable for what has just become active in the tree.</summary>
+        internal static void Activate(GameObject root)
+        {
+            if (!root.activeInHierarchy) return;
+            foreach (GameObject g in Subtree(root).ToList())
+            {
+                if (!g.activeInHierarchy) continue;
+                foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
+                {
+                    if (b.destroyed || !g.activeInHierarchy) continue;
+                    Wake(b);
+                }
+            }
+        }
+
+        internal static void Wake(Component c)
+        {
+            Behaviour b = c as Behaviour;
+            if (b == null) return;
+            if (!b.awoken) { b.awoken = true; Invoke(b, "Awake", null); }
+            if (b.isEnabled && !b.destroyed && b.gameObject.activeInHierarchy) Invoke(b, "OnEnable", null);
+        }
+
+        internal static void Deactivate(GameObject root)
+        {
+            foreach (GameObject g in Subtree(root).ToList())
+                foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
+                {
+                    if (b.awoken && b.isEnabled && !b.destroyed) Invoke(b, "OnDisable", null);
+                    MonoBehaviour m = b as MonoBehaviour;
+                    if (m != null) m.StopAllCoroutines();
+                }
+        }
+
+        internal static void DestroyNow(Object o)
+        {
+            if (ReferenceEquals(o, null) || o.destroyed) return;
+            GameObject g = o as GameObject;
+            if (g != null)
+            {
+                if (g.isAsset) return;
+                bool wasActive = g.activeInHierarchy;
+                foreach (GameObject x in Subtree(g).ToList())
+                {
+                    foreach (Component c in x.components.ToList()) DestroyComponent(c, wasActive && x.activeInHierarchy);
+                    x.destroyed = true;
+                }
+                if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
+                objects.RemoveAll(x => x.destroyed);
+                return;
+            }
+            Component comp = (Component)o;
+            if (comp is Transform) { DestroyNow(comp.gameObject); return; }
+            DestroyComponent(comp, comp.gameObject.activeInHierarchy);
+            comp.gameObject.components.Remove(comp);
+        }
+
+        static void DestroyComponent(Component c, bool active)
+        {
+            Behaviour b = c as Behaviour;
+            if (b != null && b.awoken)
+            {
+                if (active && b.isEnabled) Invoke(b, "OnDisable", null);
+                Invoke(b, "OnDestroy", null);
+            }
+            MonoBehaviour m = c as MonoBehaviour;
+            if (m != null) m.StopAllCoroutines();
+            c.destroyed = true;
+            Collider col = c as Collider;
+            if (col != null) Physics.Forget(col);
+        }
+
+        internal static void UnloadScene()
+        {
+            foreach (GameObject g in Roots().Where(g => g.scene != -1).ToList()) DestroyNow(g);
+        }
+
+        internal static void Quit()
+        {
+            foreach (GameObject g in AllObjects().ToList())
+                foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().Where(m => m.awoken).ToList())
+                    Invoke(m, "OnApplicationQuit", null);
+            quitRequested = true;
+        }
+    }
+
+    public static class Time
+    {
+        public static float time { get; internal set; }
+        public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
+        public static float fixedDeltaTime = 0.02f;
+        public static float timeScale = 1;
+        public static float unscaledTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static float realtimeSinceStartup { get { return unscaledTime; } }
+        public static float fixedTime { get; internal set; }
+        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+        public static int frameCount { get; internal set; }
+        internal static float frameDelta, levelLoadTime;
+        internal static bool inFixedStep;
+        internal static void BeginFrame(float dt)
+        {
+            unscaledDeltaTime = dt; unscaledTime += dt;
+            frameDelta = dt * timeScale; time += frameDelta;
+        }
+        internal static void Reset()
+        {
+            time = unscaledTime = unscaledDeltaTime = fixedTime = frameDelta = levelLoadTime = 0;
+            timeScale = 1; frameCount = 0;
+        }
+    }
+
+    public static class Debug
+    {
+        /// <summary>Where log lines go; the player prints them.</summary>
+        public static Action<string> sink = Console.WriteLine;
+        public static bool isDebugBuild { get { return true; } }
+        public static void Log(object message) { sink("" + message); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+        public static void LogWarning(object message) { sink("Warning: " + message); }
+        public static void LogError(object message) { sink("Error: " + message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogException(Exception e) { sink("Exception: " + e); }
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+        public static void DrawRay(Vector3 a, Vector3 d) { }
+        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
+    }
+}
