@@ -34,7 +34,7 @@ public class InvGameItem
 
 public class InvDatabase : MonoBehaviour
 {
-    public static readonly List<InvDatabase> list = new List<InvDatabase>();
+    public static List<InvDatabase> list = new List<InvDatabase>();
     public List<InvBaseItem> items = new List<InvBaseItem>();
 
     void OnEnable() { if (!list.Contains(this)) list.Add(this); }
