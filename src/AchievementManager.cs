@@ -159,7 +159,13 @@ public class AchievementManager : GameCtrlBase
     }
 
     public static void OpenAchievementBox()
-    { }
+    {
+        //逐个弹出上次之后完成的成就, 关闭一个再弹下一个
+        if (index < completedAchievements.Count)
+        {
+            AchievementBox.OpenAchievementBox(UIManager.instance.ui, OpenAchievementBox, completedAchievements[index++]);
+        }
+    }
 
     public void OpenGift1Box()
     {

@@ -73,7 +73,7 @@ public class MainMenuUICtrl : GameCtrlBase
         {
             AchievementManager.OpenAchievementBox();
         }
-        else if (goToMap)
+        if (goToMap)
         {
             goToMap = false;
             StartGame();

@@ -144,7 +144,7 @@ public class RankManager : GameCtrlBase
                         LocalDataService.UpdateStFightPointRank(_oldinfo);
                     }
                     fpr.id = newfpr.id;
-                    fpr.car = LocalDataService.GetStCarInfoById(maxcar.st_id).name;
+                    fpr.car = maxcar.st_id.ToString();
                     fpr.quality = maxcar.star;
                     fpr.fightpoint = UIManager.instance.playerInfo.fightpoint;
                     fpr.rank = newfpr.rank;
@@ -153,7 +153,7 @@ public class RankManager : GameCtrlBase
                 else
                 {
                     newfpr.name = UIManager.instance.playerInfo.teamname_cn;
-                    newfpr.car = LocalDataService.GetStCarInfoById(maxcar.st_id).name;
+                    newfpr.car = maxcar.st_id.ToString();
                     newfpr.quality = maxcar.star;
                     newfpr.fightpoint = UIManager.instance.playerInfo.fightpoint;
                     LocalDataService.UpdateStFightPointRank(newfpr);

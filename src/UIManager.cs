@@ -85,7 +85,7 @@ public class UIManager : GameCtrlBase
 			LocalDataService.UpdateDyRole (tempRole);
 			LocalDataService.InsertStFightPointRank(new StFightPointRank()
 			                                        {  name = instance.playerInfo.teamname_cn,
-															car = "科迈罗",
+															car = instance.playerInfo.carid.ToString(),
 															quality = 0,
 															fightpoint = 6540,
 															rank = 47262
@@ -127,6 +127,9 @@ public class UIManager : GameCtrlBase
 		}
 		
 		OpenBGM();
+
+		WebService.GetDeviceMacAddress();
+		StartCoroutine(WebService.FastRegister());
 	}
 	
 	public static GameObject uibgm;

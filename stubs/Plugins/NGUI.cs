@@ -166,19 +166,34 @@ public class UICamera : MonoBehaviour
     public static RaycastHit lastHit;
 
     [RuntimeInitializeOnLoadMethod]
-    static void Register() { Host.tapHandler = Tap; }
+    static void Register() { Host.touchHandler = Touch; }
 
-    /// <summary>A tap: press, release, then click. An object whose colliders are all off takes no tap.</summary>
-    public static void Tap(GameObject go)
+    /// <summary>
+    /// A touch: phase 0 presses the object (mouse button 0 held), 1 moves over another object,
+    /// 2 lifts. OnPress goes to the pressed object, OnClick when it is lifted on the same object.
+    /// An object whose colliders are all off takes no touch.
+    /// </summary>
+    public static void Touch(GameObject go, int phase)
     {
         Collider[] colliders = go.GetComponents<Collider>();
         Collider hit = colliders.FirstOrDefault(c => c.enabled);
-        if (colliders.Length > 0 && hit == null) return;
-        selectedObject = go;
-        lastHit = new RaycastHit { collider = hit, point = go.transform.position };
-        go.SendMessage("OnPress", true);
-        go.SendMessage("OnPress", false);
-        go.SendMessage("OnClick");
+        bool reached = colliders.Length == 0 || hit != null;
+        if (reached) lastHit = new RaycastHit { collider = hit, point = go.transform.position };
+        if (phase == 0)
+        {
+            Input.SetKey(KeyCode.Mouse0, true);
+            if (!reached) return;
+            selectedObject = go;
+            go.SendMessage("OnPress", true);
+        }
+        else if (phase == 2)
+        {
+            Input.SetKey(KeyCode.Mouse0, false);
+            GameObject pressed = selectedObject;
+            if (pressed == null) return;
+            pressed.SendMessage("OnPress", false);
+            if (pressed == go && reached) go.SendMessage("OnClick");
+        }
     }
 }
 

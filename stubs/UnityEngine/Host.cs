@@ -27,8 +27,6 @@ namespace UnityEngine
         public static bool quitRequested;
         /// <summary>Every exception a game script threw inside a message or coroutine.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
-        /// <summary>What a tap on a UI object does; NGUI's UICamera stand-in sets it.</summary>
-        public static Action<GameObject> tapHandler;
 
         internal static void Register(GameObject g) { objects.Add(g); }
         public static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed).ToList(); }
@@ -49,11 +47,25 @@ namespace UnityEngine
             return live.FirstOrDefault(g => PathOf(g) == path) ?? live.FirstOrDefault(g => PathOf(g).EndsWith("/" + path));
         }
 
-        /// <summary>A tap on a UI object, as the touch input would give it.</summary>
-        public static void Tap(GameObject g)
+        /// <summary>
+        /// A touch on a UI object: phase 0 presses it, 1 moves over it, 2 lifts there. NGUI's
+        /// UICamera stand-in sets the handler.
+        /// </summary>
+        public static Action<GameObject, int> touchHandler;
+
+        /// <summary>
+        /// A tap on an object, or a touch that starts on one object and is lifted on another: press,
+        /// a frame, move, a frame, lift, a frame.
+        /// </summary>
+        public static void Click(GameObject from, GameObject to = null)
         {
-            if (tapHandler != null) tapHandler(g);
-            else g.SendMessage("OnClick");
+            to = to ?? from;
+            if (touchHandler == null) { to.SendMessage("OnClick"); Frame(); return; }
+            touchHandler(from, 0);
+            Frame();
+            if (to != from) { touchHandler(to, 1); Frame(); }
+            touchHandler(to, 2);
+            Frame();
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // The console player: Unity's part, nothing more. It loads Assembly-CSharp, runs its
 // [RuntimeInitializeOnLoadMethod] methods, loads build scene 0, then reads commands, one a line:
-//   click <path>          a tap on that UI object
+//   click <path> [<path>] a tap on that UI object, or a touch pressed on the first and lifted on
+//                         the second
 //   wait <seconds>        advance simulated time
 //   key <KeyCode> [secs]  hold a key that long (one frame by default)
 //   screen                print the active UI: each visible object's path with its text or sprite
@@ -26,10 +27,10 @@ static class Player
             switch (words[0])
             {
                 case "click":
-                    GameObject go = Host.Find(arg);
-                    if (go == null) { Console.WriteLine("no active object " + arg); break; }
-                    Host.Tap(go);
-                    Host.Frame();
+                    string[] paths = arg.Split(' ');
+                    GameObject[] targets = paths.Select(Host.Find).ToArray();
+                    if (targets.Contains(null)) { Console.WriteLine("no active object " + arg); break; }
+                    Host.Click(targets[0], targets.Length > 1 ? targets[1] : null);
                     break;
                 case "wait":
                     Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
@@ -49,7 +50,7 @@ static class Player
                     Application.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: click <path>, wait <seconds>, key <KeyCode> [seconds], screen, quit");
+                    Console.WriteLine("commands: click <path> [<path>], wait <seconds>, key <KeyCode> [seconds], screen, quit");
                     break;
             }
         }
