@@ -29,17 +29,10 @@ public static class NGUITools
         return go;
     }
 
-    /// <summary>Sets the flag on the object and everything below it.</summary>
+    /// <summary>Sets the object's own flag; what lies below follows it in the hierarchy.</summary>
     public static void SetActive(GameObject go, bool state)
     {
-        if (go == null) return;
-        if (state) foreach (Transform c in go.transform) SetActiveChildren(c.gameObject);
-        go.SetActive(state);
-    }
-    static void SetActiveChildren(GameObject go)
-    {
-        foreach (Transform c in go.transform) SetActiveChildren(c.gameObject);
-        go.SetActive(true);
+        if (go != null) go.SetActive(state);
     }
 
     /// <summary>Both ends included.</summary>
