@@ -48,6 +48,42 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// What the screen shows: each active object that shows a text or a sprite, or that a tap
+        /// reaches (marked *), as its path with the text in quotes or the sprite in brackets.
+        /// </summary>
+        public static List<string> Screen()
+        {
+            var lines = new List<string>();
+            foreach (GameObject root in Roots()) Describe(root, lines);
+            return lines;
+        }
+
+        static void Describe(GameObject go, List<string> lines)
+        {
+            if (!go.activeInHierarchy) return;
+            string shown = null;
+            bool tappable = false;
+            foreach (Component c in go.components)
+            {
+                if (c is Behaviour && !((Behaviour)c).enabled) continue;
+                string text = Member(c, "text"), sprite = Member(c, "spriteName");
+                if (!string.IsNullOrEmpty(text)) shown = "\"" + text.Replace("\n", "\\n") + "\"";
+                else if (!string.IsNullOrEmpty(sprite) && shown == null) shown = "[" + sprite + "]";
+                if (c.GetType().Name == "UIButton" || c.GetType().Name == "UIEventTrigger") tappable = true;
+            }
+            if (shown != null || tappable) lines.Add(PathOf(go) + (tappable ? " *" : "") + (shown != null ? " " + shown : ""));
+            foreach (Transform child in go.transform.children.ToList()) Describe(child.gameObject, lines);
+        }
+
+        static string Member(Component c, string name)
+        {
+            FieldInfo f = c.GetType().GetField(name);
+            if (f != null && f.FieldType == typeof(string)) return (string)f.GetValue(c);
+            PropertyInfo p = c.GetType().GetProperty(name);
+            return p != null && p.PropertyType == typeof(string) ? (string)p.GetValue(c) : null;
+        }
+
+        /// <summary>
         /// A touch on a UI object: phase 0 presses it, 1 moves over it, 2 lifts there. NGUI's
         /// UICamera stand-in sets the handler.
         /// </summary>
@@ -106,9 +142,9 @@ namespace UnityEngine
         {
             inFrame = true;
             Time.BeginFrame(frameTime);
-            while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-6f)
+            while (Time.fixedNow + Time.fixedDeltaTime <= Time.now + 1e-9)
             {
-                Time.fixedTime += Time.fixedDeltaTime;
+                Time.fixedNow += Time.fixedDeltaTime;
                 Time.inFixedStep = true;
                 Broadcast("FixedUpdate");
                 Resume(w => w is WaitForFixedUpdate);
@@ -175,9 +211,9 @@ namespace UnityEngine
 
         class Deadline
         {
-            readonly float at; readonly bool real;
-            public Deadline(float seconds, bool real) { this.real = real; at = (real ? Time.unscaledTime : Time.time) + seconds; }
-            public bool Due() { return (real ? Time.unscaledTime : Time.time) >= at - 1e-5f; }
+            readonly double at; readonly bool real;
+            public Deadline(float seconds, bool real) { this.real = real; at = (real ? Time.unscaledNow : Time.now) + seconds; }
+            public bool Due() { return (real ? Time.unscaledNow : Time.now) >= at - 1e-6; }
         }
 
         internal static void RunCoroutine(Coroutine c, object unused)
@@ -334,26 +370,29 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; internal set; }
+        // Kept in double so that many equal frames add up to whole seconds.
+        internal static double now, unscaledNow, fixedNow;
+        public static float time { get { return (float)now; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
-        public static float unscaledTime { get; internal set; }
+        public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float fixedTime { get; internal set; }
+        public static float fixedTime { get { return (float)fixedNow; } }
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; internal set; }
         internal static float frameDelta, levelLoadTime;
         internal static bool inFixedStep;
         internal static void BeginFrame(float dt)
         {
-            unscaledDeltaTime = dt; unscaledTime += dt;
-            frameDelta = dt * timeScale; time += frameDelta;
+            unscaledDeltaTime = dt; unscaledNow += dt;
+            frameDelta = dt * timeScale; now += (double)dt * timeScale;
         }
         internal static void Reset()
         {
-            time = unscaledTime = unscaledDeltaTime = fixedTime = frameDelta = levelLoadTime = 0;
+            now = unscaledNow = fixedNow = 0;
+            unscaledDeltaTime = frameDelta = levelLoadTime = 0;
             timeScale = 1; frameCount = 0;
         }
     }

@@ -44,7 +44,7 @@ static class Player
                     Host.Frame();
                     break;
                 case "screen":
-                    foreach (GameObject root in Host.Roots()) Print(root);
+                    foreach (string shown in Host.Screen()) Console.WriteLine(shown);
                     break;
                 case "quit":
                     Application.Quit();
@@ -56,34 +56,5 @@ static class Player
         }
         if (!Host.quitRequested) Application.Quit();
         return 0;
-    }
-
-    /// <summary>Objects with a shown text or sprite, and those a tap reaches (marked *).</summary>
-    static void Print(GameObject go)
-    {
-        if (!go.activeInHierarchy) return;
-        string shown = null;
-        bool tappable = false;
-        foreach (Component c in go.GetComponents<Component>())
-        {
-            Behaviour b = c as Behaviour;
-            if (b != null && !b.enabled) continue;
-            Type t = c.GetType();
-            string text = Member(c, "text"), sprite = Member(c, "spriteName");
-            if (!string.IsNullOrEmpty(text)) shown = "\"" + text.Replace("\n", "\\n") + "\"";
-            else if (!string.IsNullOrEmpty(sprite) && shown == null) shown = "[" + sprite + "]";
-            if (t.Name == "UIButton" || t.Name == "UIEventTrigger") tappable = true;
-        }
-        if (shown != null || tappable)
-            Console.WriteLine(Host.PathOf(go) + (tappable ? " *" : "") + (shown != null ? " " + shown : ""));
-        foreach (Transform child in go.transform) Print(child.gameObject);
-    }
-
-    static string Member(Component c, string name)
-    {
-        FieldInfo f = c.GetType().GetField(name);
-        if (f != null && f.FieldType == typeof(string)) return (string)f.GetValue(c);
-        PropertyInfo p = c.GetType().GetProperty(name);
-        return p != null && p.PropertyType == typeof(string) ? (string)p.GetValue(c) : null;
     }
 }
