@@ -247,11 +247,11 @@ public class CarAICtrl : CarBase
 
 	private void OnTriggerEnter(Collider other)
 	{
-		if (SceneManager.GetActiveScene().buildIndex != 4)
+		if (SceneManager.GetActiveScene().buildIndex != 3)
 		{
 			return;
 		}
-		if (other.tag.Equals("CarAI") && !other.GetComponent<CarBase>().isInvincible)
+		if (other.tag.Equals("Car") && !other.GetComponent<CarBase>().isInvincible)
 		{
 			if (!this.isDead)
 			{

@@ -137,6 +137,12 @@ public class CarBase : GameCtrlBase
         aiType = _aiType;
 
         curRigidbody = GetComponent<Rigidbody>();
+        //车身外的触发器只开给玩家车: 它驶入对手与交通车时双方触发
+        foreach (Collider collider in GetComponents<Collider>())
+        {
+            if (collider.isTrigger)
+                collider.enabled = !isAI;
+        }
         curRigidbody.isKinematic = true;
         curRigidbody.useGravity = false;
         curRigidbody.velocity = Vector3.zero;

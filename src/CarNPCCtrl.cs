@@ -3,7 +3,7 @@
  * in x and z. A moving vehicle takes the stats of car 999 and starts at the first point of its own
  * route. Each frame it finds the closest route point, moves on to the next one once that point is
  * behind it, and steers and throttles toward it. Running past the last point destroys the vehicle.
- * A player hit in build-index-4 scenes shakes the camera by vehicle type, lets the vehicle tumble,
+ * A player hit in the race scene (build index 3) shakes the camera by vehicle type, lets the vehicle tumble,
  * and starts the player's destruction if their HP is already 0.
  */
 using System.Collections;
@@ -187,7 +187,7 @@ public class CarNPCCtrl : CarBase {
 
     //碰撞玩家触发摧毁
     void OnTriggerEnter(Collider other) {
-        if (SceneManager.GetActiveScene().buildIndex != 4) {
+        if (SceneManager.GetActiveScene().buildIndex != 3) {
             return;
         }
 

@@ -27,6 +27,8 @@ public class WayPointTrigger : MonoBehaviour
             if (int.Parse(this.name) == 1 && _carBase.currentWPIndex == WayPointManager.instance.wayPoints.Count)
             {
                 _carBase.templap++;
+                //1 号路点即起终点线: 跑完新的一圈时结算
+                if (_carBase.templap > _carBase.lap) RaceManager.instance.RaceFinished(_carBase);
             }
             else if (int.Parse(this.name) == WayPointManager.instance.wayPoints.Count && _carBase.currentWPIndex == 1)
             {

@@ -70,7 +70,10 @@ public class EventDelegate
         if (m == null) throw new MissingMethodException(target.GetType().Name, methodName);
         object[] args = null;
         if (m.GetParameters().Length == 1)
-            args = new object[] { m.GetParameters()[0].ParameterType == typeof(string) ? (object)stringArg : objectArg };
+        {
+            Type type = m.GetParameters()[0].ParameterType;
+            args = new object[] { type == typeof(string) ? stringArg : objectArg ?? (type.IsValueType ? Activator.CreateInstance(type) : null) };
+        }
         try { m.Invoke(target, args); }
         catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
     }

@@ -23,7 +23,7 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Shader shader;
+        public Shader shader = Shader.Find("Standard");
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
