@@ -125,6 +125,11 @@ public class CarBase : GameCtrlBase
     [NonSerialized] public bool isDownSlope;
 
     #region 初始化
+    void Awake()
+    {
+        curRigidbody = GetComponent<Rigidbody>();
+    }
+
     /// <summary>
     /// 玩家车取 GameManager.dyCarInfo 的属性、角色被动加成与购买的加速; 对手与交通车取 _stCarInfo,
     /// 对手再乘以关卡的 AI (或 Boss) 系数.
@@ -136,13 +141,8 @@ public class CarBase : GameCtrlBase
         isNPC = _isNPC;
         aiType = _aiType;
 
-        curRigidbody = GetComponent<Rigidbody>();
-        //车身外的触发器只开给玩家车: 它驶入对手与交通车时双方触发
-        foreach (Collider collider in GetComponents<Collider>())
-        {
-            if (collider.isTrigger)
-                collider.enabled = !isAI;
-        }
+        //玩家车与护栏相撞; 对手与交通车是触发器, 玩家车驶入时双方触发
+        GetComponent<Collider>().isTrigger = isAI;
         curRigidbody.isKinematic = true;
         curRigidbody.useGravity = false;
         curRigidbody.velocity = Vector3.zero;

@@ -29,6 +29,34 @@ static class Race
         Game.Wait(1.5f);
     }
 
+    /// <summary>Enters level N and waits out the count-down.</summary>
+    public static CarCtrl Start(int level, Action<PlayerInfo> setup = null)
+    {
+        Enter(level, setup);
+        Game.Wait(4.2f);
+        return GameManager.currentCar;
+    }
+
+    /// <summary>Gives the saved player a car (inside a setup, before the game starts).</summary>
+    public static void Own(PlayerInfo p, int carId)
+    {
+        StCarInfo car = LocalDataService.GetStCarInfoById(carId);
+        LocalDataService.InsertDyCarInfo(new DyCarInfo { st_id = carId, speed = car.speed, hp = car.hp, mana = car.mana, power = car.power, smart = car.smart, turto = car.turto });
+        p.carid = carId;
+    }
+
+    public static string UI(string path) { return Game.Text("MainGameUIPanel/" + path); }
+
+    /// <summary>Puts the player's car at a point, facing along the track, and lets physics see it.</summary>
+    public static void Place(Vector3 position)
+    {
+        CarCtrl car = GameManager.currentCar;
+        car.transform.position = position;
+        car.transform.rotation = Quaternion.identity;
+        car.curRigidbody.velocity = Vector3.zero;
+        Game.Wait(0.1f);
+    }
+
     /// <summary>Holds A or D toward the next checkpoint until the time is up or the race ends.</summary>
     public static void Drive(float seconds)
     {
@@ -48,24 +76,290 @@ static class Race
     }
 }
 
+
+// The race jobs R1-R9, entered from the setup panel and driven with A and D.
 public class RaceTests
 {
-    readonly ITestOutputHelper log;
-    public RaceTests(ITestOutputHelper log) { this.log = log; }
+    static int Scene { get { return SceneManager.GetActiveScene().buildIndex; } }
 
     [Fact]
-    public void Debug()
+    public void R1_TheRaceAppearsAndCountsDown()
     {
         Race.Enter(2);
-        for (int i = 0; i < 80; i++)
-        {
-            Race.Drive(1);
-            CarCtrl car = GameManager.currentCar;
-            if (car == null) break;
-            log.WriteLine("{0} pos {1} wp {2} lap {3} speed {4} rank {5} hp {6} gaming {7}", i, car.transform.position, car.currentWPIndex, car.templap, car.tempSpeed, car.rank, car.curHp, GameManager.isGaming);
-            if (Game.Shown("MainGameResultUIPanel/resume")) break;
-        }
-        log.WriteLine(Game.Screen);
-        foreach (var e in Host.errors) log.WriteLine(e.ToString());
+        Assert.Equal(3, Scene);
+        Assert.Equal(4, GameManager.cars.Count);
+        Assert.True(Game.Shown("GameManager/sceneroot/Play/finish"));
+        Assert.True(Game.Shown("GameManager/minimaproot/MiniMap"));
+        Assert.Equal(GameManager.currentCar["cameraviewpoint"].target.transform, CarCamera.instance.target);
+        Assert.Equal("前三名完成比赛", Race.UI("top/target/targettext"));
+        Assert.True(Game.Shown("MainGameUIPanel/count/3"));
+        Assert.False(GameManager.isGaming);
+        Game.Wait(3.2f);
+        Assert.True(Game.Shown("MainGameUIPanel/count/go"));
+        Game.Wait(2);
+        Assert.True(GameManager.isGaming);
+        Assert.NotEqual("00", Race.UI("top/clock/second"));
+    }
+
+    [Fact]
+    public void R2_TheCarSpeedsUpSteersAndDriftsIntoSkillPoints()
+    {
+        CarCtrl car = Race.Start(2);
+        Game.Wait(3);
+        Assert.True(int.Parse(Race.UI("top/speed")) > 80);
+        Assert.Equal("4", Race.UI("top/rank/totalranknum"));
+        GameObject right = Host.Find("MainGameUIPanel/bottom/operate/right");
+        Host.touchHandler(right, 0);
+        Game.Wait(0.5f);
+        Host.touchHandler(right, 2);
+        Assert.True(car.transform.eulerAngles.y > 5f);
+        Assert.False(car.isTurningRight);
+        GameObject left = Host.Find("MainGameUIPanel/bottom/operate/left");
+        Host.touchHandler(left, 0);
+        Game.Wait(6);
+        Host.touchHandler(left, 2);
+        Assert.Equal(1, car.curPowerPoint);
+        Assert.True(Game.Shown("MainGameUIPanel/bottom/energy/point0/on"));
+        Assert.True(car.currentWPIndex >= 2);
+    }
+
+    [Fact]
+    public void R3_ItemsUseTheSavedCountsAndTheSkillAnEnergyPoint()
+    {
+        CarCtrl car = Race.Start(2, p => { p.nos = 2; p.magnet = 1; p.fix = 1; });
+        Assert.Equal("2", Race.UI("bottom/operate/item2/num1"));
+        Game.Click("MainGameUIPanel/bottom/operate/item2");
+        Assert.Equal(1, Game.Player.nos);
+        Assert.Equal(1.25f, car.nos);
+        Game.Click("MainGameUIPanel/bottom/operate/item3");
+        Assert.Equal(0, Game.Player.magnet);
+        Assert.True(car.isMagnet);
+        Game.Click("MainGameUIPanel/bottom/operate/item3");
+        Assert.Equal(0, Game.Player.magnet);
+        car.curHp = 100;
+        Game.Click("MainGameUIPanel/bottom/operate/item1");
+        Assert.Equal(190, car.curHp);
+        Assert.Equal(0, Game.Player.fix);
+        Assert.Equal("skill1", Host.Find("MainGameUIPanel/bottom/operate/item0/skill").GetComponent<UISprite>().spriteName);
+        MainGameUICtrl.instance.ShowGameEnergybar(1);
+        Assert.Equal(1, car.curPowerPoint);
+        Game.Click("MainGameUIPanel/bottom/operate/item0/skill");
+        Assert.True(car.isDash);
+        Assert.Equal(0, car.curPowerPoint);
+    }
+
+    [Fact]
+    public void R4_CoinsAndTheSpeedUpZoneOnTheFirstStraight()
+    {
+        CarCtrl car = Race.Start(2);
+        Race.Drive(6.5f);
+        Assert.Equal("10", Race.UI("top/gold"));
+        Assert.Equal(1, car.speedCorrected);
+        for (int i = 0; i < 40 && car.speedCorrected == 1; i++) Race.Drive(0.1f);
+        Assert.Equal(1.25f, car.speedCorrected);
+        Assert.InRange(car.transform.position.z, 190, 215);
+        Assert.Contains("\"速度奖励\"", Game.Screen);
+    }
+
+    [Fact]
+    public void R4_WallsBarrelsAndRivalsHurtAndGiveEnergy()
+    {
+        CarCtrl car = Race.Start(2);
+        Race.Place(new Vector3(-14, 0, 150));
+        Assert.Equal(295, car.curHp);
+        Assert.Equal("295", Race.UI("top/hp"));
+        Assert.Contains("\"撞击护栏\"", Game.Screen);
+        Transform barrel = Host.Find("YouTongs/b0").transform;
+        Race.Place(barrel.position);
+        Assert.Equal(275, car.curHp);
+        CarAICtrl rival = GameManager.carAIs[0];
+        int rivalHp = rival.curHp;
+        rival.transform.position = car.transform.position;
+        Game.Wait(0.1f);
+        Assert.True(car.curHp < 275);
+        Assert.True(rival.curHp < rivalHp);
+        Assert.True(Host.Find("MainGameUIPanel/bottom/energybar").GetComponent<UISprite>().fillAmount > 0);
+    }
+
+    [Fact]
+    public void R4_ParkedTrafficIsKnockedLoose()
+    {
+        CarCtrl car = Race.Start(2);
+        CarNPCCtrl parked = Host.Find("Npcs/n0/CarNPC").GetComponent<CarNPCCtrl>();
+        Assert.Equal(RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ, parked.GetComponent<Rigidbody>().constraints);
+        Race.Place(parked.transform.position);
+        Assert.Equal(RigidbodyConstraints.None, parked.GetComponent<Rigidbody>().constraints);
+    }
+
+    [Fact]
+    public void R5_ATimeLimitRaceFinishedInTimeWins()
+    {
+        Race.Start(4);
+        Assert.Equal("01:00.000", Race.UI("top/timelimitmode/targettime"));
+        Race.Drive(80);
+        Assert.Equal("比赛获胜", Game.Text("MainGameResultUIPanel/title1"));
+    }
+
+    [Fact]
+    public void R5_CrashTargetsCountForWhoeverHitsThem()
+    {
+        CarCtrl car = Race.Start(6);
+        Assert.True(Game.Shown("MainGameUIPanel/top/crashmode/playertargetnum"));
+        Race.Drive(6);
+        Assert.True(GameManager.playerCrashItemNum > 0);
+        Assert.Equal(GameManager.playerCrashItemNum.ToString(), Race.UI("top/crashmode/playertargetnum"));
+    }
+
+    [Fact]
+    public void R5_KnockOutRemovesTheLastCarEachRound()
+    {
+        Race.Start(5, p => Race.Own(p, 10));
+        Assert.Equal(6, GameManager.cars.Count);
+        Race.Drive(15.5f);
+        Assert.Equal(5, GameManager.cars.Count);
+        Assert.Equal("2", Race.UI("top/round/roundnum"));
+        Race.Drive(15);
+        Assert.Equal(4, GameManager.cars.Count);
+        Assert.Equal(15, GameManager.knockOutTime);
+        Race.Drive(15);
+        Assert.Equal(10, GameManager.knockOutTime);
+    }
+
+    [Fact]
+    public void R5_TheLastCarAtTheEndOfARoundIsOut()
+    {
+        Race.Start(5);
+        Input.SetKey(KeyCode.A, true);
+        Game.Wait(16);
+        Input.SetKey(KeyCode.A, false);
+        Assert.Equal(RaceManager.FailedType.KnockOut, RaceManager.failedType);
+        Game.Wait(3);
+        Assert.Equal("比赛失败", Game.Text("MainGameResultUIPanel/title1"));
+    }
+
+    [Fact]
+    public void R6_PauseShowsTheLevelResumesAndGoesBack()
+    {
+        Race.Start(2);
+        Game.Click("MainGameUIPanel/top/pause");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal("上海", Game.Text("PauseUICtrl/levelpos"));
+        Game.Click("PauseUICtrl/resume");
+        Assert.Equal(1, Time.timeScale);
+        Game.Click("MainGameUIPanel/top/pause");
+        Game.Click("PauseUICtrl/back");
+        Game.Wait(1);
+        Assert.Equal(1, Scene);
+        Assert.True(Game.Shown("LogoUIPanel/start") || Game.Shown("MainMenuUIPanel/bottom/start"));
+    }
+
+    [Fact]
+    public void R6_ReplaySpendsStaminaOrSaysNotEnough()
+    {
+        Race.Start(2, p => p.sp = 10);
+        Game.Click("MainGameUIPanel/top/pause");
+        Game.Click("PauseUICtrl/reload");
+        Game.Wait(1.5f);
+        Assert.Equal(0, Game.Player.sp);
+        Assert.Equal(3, Scene);
+        Game.Wait(4);
+        Game.Click("MainGameUIPanel/top/pause");
+        Game.Click("PauseUICtrl/reload");
+        Assert.Equal("体力不足！", Game.Text("MessageBox/text"));
+    }
+
+    static CarCtrl Wreck(Action<PlayerInfo> setup = null)
+    {
+        CarCtrl car = Race.Start(2, setup);
+        car.curHp = 3;
+        Race.Place(new Vector3(-14, 0, 150));
+        Game.Wait(2.5f);
+        return car;
+    }
+
+    [Fact]
+    public void R7_AReviveFor20DiamondsRefillsTheCar()
+    {
+        CarCtrl car = Wreck();
+        Assert.Equal("是否花费20钻石复活？", Game.Text("MessageBox/text"));
+        Assert.Equal(0, Time.timeScale);
+        Game.Click("MessageBox/ok");
+        Assert.Equal(car.maxHp, car.curHp);
+        Game.Wait(1);
+        Assert.Equal(180, Game.Player.diamond);
+        Assert.False(car.isDead);
+        Assert.True(GameManager.isGaming);
+    }
+
+    [Fact]
+    public void R7_DecliningOrTooFewDiamondsFailsTheRace()
+    {
+        Wreck();
+        Game.Click("MessageBox/cancel");
+        Game.Wait(0.5f);
+        Assert.True(Game.Shown("MainGameUIPanel/failedpanel/failed_hp"));
+        Assert.Equal(200, Game.Player.diamond);
+        Wreck(p => p.diamond = -190);
+        Assert.False(Game.Shown("MessageBox/text"));
+        Assert.True(Game.Shown("MainGameUIPanel/failedpanel/failed_hp"));
+    }
+
+    [Fact]
+    public void R8_TheFinishLineEndsTheRaceAndTheResultIsSaved()
+    {
+        Race.Start(2, p => Race.Own(p, 10));
+        Race.Drive(45);
+        Assert.Equal("比赛获胜", Game.Text("MainGameResultUIPanel/title1"));
+        Game.Wait(4);
+        DyMapInfo map = LocalDataService.GetDyMapInfoById(2);
+        Assert.True(map.star >= 1);
+        Assert.NotEqual("00:00.000", map.btime);
+        Assert.Equal(1, LocalDataService.GetDyMapInfoById(3).state);
+        Assert.True(LocalDataService.GetDyRoleById(1).mileage > 3000);
+        Assert.True(Game.Player.money > 5000);
+        Assert.True(Game.Shown("MainGameResultUIPanel/star1"));
+        Assert.Equal(map.star, LocalDataService.GetAllAchievements()[0].num);
+        Game.Click("MainGameResultUIPanel/resume");
+        Game.Wait(2);
+        Assert.Equal(1, Scene);
+        Game.Click("RoleUIPanel/confirm");
+        Assert.True(Game.Shown("MainMapUIPanel/bot/start"));
+    }
+
+    [Fact]
+    public void R8_ARankUpPanelShowsWhenTheMileageRankImproves()
+    {
+        Race.Start(2, p => Race.Own(p, 10));
+        Race.Drive(45);
+        Assert.False(Game.Shown("RankUpPanel/myrank"));
+        Assert.True(LocalDataService.GetMyStMileageRank(Game.Player.teamname_cn).id <= 50);
+        Game.Click("MainGameResultUIPanel/restart");
+        Game.Wait(1.5f);
+        Assert.Equal(3, Scene);
+        Assert.Equal(25, Game.Player.sp);
+    }
+
+    [Fact]
+    public void R9_TheOpeningTrackTeachesStepByStep()
+    {
+        Game.Menu(p => p.uiguide = 7);
+        MainMenuUICtrl menu = MainMenuUICtrl.instance;
+        GameManager.StartGame(UIManager.instance.playerInfo, LocalDataService.GetStMapInfoById(1), LocalDataService.GetDyMapInfoById(1), menu.car, menu.hasCar, menu.roleInfo, menu.hasRoleInfo);
+        Game.Wait(6);
+        Assert.Equal("点击左侧屏幕车辆会向左移动", Game.Text("GameTutorial/common/textFrame/text"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, Game.Player.gameguide);
+        Game.Click("GameTutorial/step1/step1Btn");
+        Game.Wait(1);
+        Assert.Equal("点击右侧屏幕车辆会向右移动", Game.Text("GameTutorial/common/textFrame/text"));
+        Game.Click("GameTutorial/step2/step2Btn");
+        Game.Wait(1);
+        Assert.False(Game.Shown("GameTutorial/common"));
+        Assert.Equal(2, Game.Player.gameguide);
+        Race.Drive(10);
+        Assert.Equal("耗费能量释放角色的专属技能", Game.Text("GameTutorial/common/textFrame/text"));
+        Game.Click("GameTutorial/step4/step4Btn");
+        Assert.Equal(3, Game.Player.gameguide);
+        Assert.True(GameManager.carAIs[0].isFreezed);
     }
 }

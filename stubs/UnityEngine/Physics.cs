@@ -1,7 +1,7 @@
 // Stand-in for Unity's physics, plain: each fixed step a non-kinematic Rigidbody integrates its
 // forces, drag, gravity and constraints over a flat ground at y = 0, and collider bounds (axis
 // aligned, world space) that begin, stay or stop overlapping send OnTrigger*/OnCollision* to both
-// sides. No contact resolution and no physics engine.
+// sides; objects on the UI layer take no part. No contact resolution and no physics engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -178,6 +178,8 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        /// <summary>Objects on the UI layer are drawn on the screen and take no part in physics.</summary>
+        static readonly int UILayer = LayerMask.NameToLayer("UI");
         static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
         internal static void Forget(Collider c) { touching.RemoveWhere(p => p.Item1 == (object)c || p.Item2 == (object)c); }
@@ -185,7 +187,7 @@ namespace UnityEngine
 
         static IEnumerable<Collider> Live()
         {
-            return Host.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled);
+            return Host.AllObjects().Where(g => g.activeInHierarchy && g.layer != UILayer).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled);
         }
 
         internal static void Step(float dt)
