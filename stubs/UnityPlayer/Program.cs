@@ -4,7 +4,9 @@
 //                         the second
 //   wait <seconds>        advance simulated time
 //   key <KeyCode> [secs]  hold a key that long (one frame by default)
-//   screen                print the active UI: each visible object's path with its text or sprite
+//   screen                print the active UI: each visible object's path with its text or sprite,
+//                         then what the main camera sees: the object in the middle of the view, where
+//                         it is and where it heads
 //   quit                  Application.Quit
 using System;
 using System.Globalization;
@@ -45,6 +47,14 @@ static class Player
                     break;
                 case "screen":
                     foreach (string shown in Host.Screen()) Console.WriteLine(shown);
+                    Camera view = Camera.main;
+                    RaycastHit hit;
+                    if (view != null && Physics.Raycast(view.transform.position, view.transform.forward, out hit, 200) && hit.collider != null)
+                        Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "view: {0} at ({1:F0}, {2:F0}) heading {3:F0} degrees",
+                            hit.transform.name, hit.transform.position.x, hit.transform.position.z, hit.transform.eulerAngles.y));
+                    else if (view != null)
+                        Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "view: camera at ({0:F0}, {1:F0}) looking {2:F0} degrees",
+                            view.transform.position.x, view.transform.position.z, view.transform.eulerAngles.y));
                     break;
                 case "quit":
                     Application.Quit();
