@@ -143,8 +143,6 @@ public class CarBase : GameCtrlBase
 
         //玩家车与护栏相撞; 对手与交通车是触发器, 玩家车驶入时双方触发
         GetComponent<Collider>().isTrigger = isAI;
-        curRigidbody.isKinematic = true;
-        curRigidbody.useGravity = false;
         curRigidbody.velocity = Vector3.zero;
         isRigidRecovered = false;
 
