@@ -248,7 +248,7 @@ public class CarBase : GameCtrlBase
 
     public void CalculateEnginePower(Vector3 relativeVelocity)
     {
-        if (isDead || isFreezed && curRigidbody.drag > 0)
+        if (isDead)
         {
             enginePower = 0;
             return;

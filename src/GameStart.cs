@@ -43,6 +43,7 @@ public static class GameStart
                 mainCamera.AddComponent<ImageEffect_RadialBlur>();
                 mainCamera.AddComponent<CameraEffect>();
                 GameManager gameManager = Root<GameManager>("GameManager", "uiroot", "sceneroot", "carroot", "minimaproot", "audioroot");
+                //界面相机: 金币动画用它换算屏幕位置
                 gameManager["uiroot"].target.gameObject.AddComponent<Camera>();
                 gameManager.gameObject.AddComponent<RaceManager>();
                 gameManager.gameObject.AddComponent<EffectManager>();

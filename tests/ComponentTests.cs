@@ -81,6 +81,7 @@ public class ComponentTests
         Race.Drive(4);
         Assert.Equal(car.tempSpeed <= 100 ? 60 : car.tempSpeed * 5, Host.Find("MainCamera/Snow").GetComponent<ParticleSystem>().emission.rateOverDistanceMultiplier);
         Assert.True(Camera.main.GetComponent<ImageEffect_RadialBlur>().SampleStrength > 1);
+        Assert.Equal(car.tempSpeed * 2, lines.GetComponent<ParticleSystem>().emission.rateOverTimeMultiplier);
         GameObject follow = new GameObject("Backup");
         CarCameraBackup backup = follow.AddComponent<CarCameraBackup>();
         backup.GameCameraSettings = new CarCameraBackup.OutsideCameraSettings();
