@@ -135,7 +135,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); errors.Clear();
             Time.Reset(); Input.Reset(); SceneManager.Reset(); PlayerPrefs.Reload();
-            quitRequested = false; pendingScene = -1; activeScene = 0; Activity.payments.Clear();
+            quitRequested = false; pendingScene = -1; activeScene = 0; Activity.payments.Clear(); Random.InitState(1);
         }
 
         public static void Frame()
