@@ -373,10 +373,6 @@ public class CarBase : GameCtrlBase
         }
         canDrive = true;
         canSteer = true;
-        if (rebornSpeedUp && !isDead)
-        {
-            StartCoroutine(CarSpeedingUp());
-        }
     }
 
     public void CarDead()

@@ -228,7 +228,7 @@ namespace UnityEngine
                 return;
             }
             Bounds ab = a.bounds, bb = b.bounds;
-            Vector3 point = (Vector3.Scale(Vector3.one, ab.center) + bb.center) * 0.5f;
+            Vector3 point = (ab.center + bb.center) * 0.5f;
             Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
             Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
             Deliver(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = point, normal = (ab.center - bb.center).normalized, thisCollider = a, otherCollider = b } } });
