@@ -19,7 +19,7 @@ static class Player
     static int Main()
     {
         Host.Boot(Assembly.Load("Assembly-CSharp"));
-        Host.Frame();
+        Host.Run(0.2f);
         string line;
         while (!Host.quitRequested && (line = Console.ReadLine()) != null)
         {
