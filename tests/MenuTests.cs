@@ -24,6 +24,24 @@ public class MenuTests
     }
 
     [Fact]
+    public void M01_AFailedRegistrationShowsAMessage()
+    {
+        string server = Environment.GetEnvironmentVariable("UNITY_HOST_MAP");
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "gameapi.example=127.0.0.1:1");
+        try
+        {
+            Game.Start();
+            Assert.False(string.IsNullOrEmpty(Game.Text("MessageBox/text")));
+            Assert.Equal("", Game.Player.userid);
+            Assert.False(Game.Shown("NetworkRequestMask"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("UNITY_HOST_MAP", server);
+        }
+    }
+
+    [Fact]
     public void M01_StaminaEarnedAwayIsCreditedAndCapped()
     {
         Game.Start(p => p.sptime = DateTime.Now.AddMinutes(-30).ToString());
