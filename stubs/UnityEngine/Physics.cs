@@ -195,19 +195,17 @@ namespace UnityEngine
             foreach (Rigidbody r in Host.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
                 if (!r.destroyed) r.Integrate(dt);
 
-            List<Collider> all = Live().ToList();
-            List<Collider> moving = all.Where(c => c.attachedRigidbody != null).ToList();
+            // Each collider's body and bounds are worked out once a step, not once a pair.
+            var all = Live().Select(c => new { collider = c, body = c.attachedRigidbody, bounds = c.bounds }).ToList();
             var now = new HashSet<Tuple<Collider, Collider>>();
-            foreach (Collider a in moving)
+            foreach (var a in all)
             {
-                Bounds ab = a.bounds;
-                Rigidbody ar = a.attachedRigidbody;
-                foreach (Collider b in all)
+                if (a.body == null || !a.body.detectCollisions) continue;
+                foreach (var b in all)
                 {
-                    if (a == b || b.attachedRigidbody == ar) continue;
-                    if (b.attachedRigidbody != null && a.GetInstanceID() > b.GetInstanceID()) continue;
-                    if (!ar.detectCollisions) continue;
-                    if (ab.Intersects(b.bounds)) now.Add(Tuple.Create(a, b));
+                    if (a == b || b.body == a.body) continue;
+                    if (b.body != null && a.collider.GetInstanceID() > b.collider.GetInstanceID()) continue;
+                    if (a.bounds.Intersects(b.bounds)) now.Add(Tuple.Create(a.collider, b.collider));
                 }
             }
             foreach (var p in now.ToList())
