@@ -141,8 +141,9 @@ public class CarBase : GameCtrlBase
         isNPC = _isNPC;
         aiType = _aiType;
 
-        //玩家车与护栏相撞; 对手与交通车是触发器, 玩家车驶入时双方触发
+        //玩家车与护栏相撞; 对手与交通车是触发器, 玩家车驶入时双方触发, 其实体车壳与玩家车相撞
         GetComponent<Collider>().isTrigger = isAI;
+        this["hull"].target.gameObject.SetActive(isAI);
         curRigidbody.velocity = Vector3.zero;
         isRigidRecovered = false;
 
@@ -253,8 +254,8 @@ public class CarBase : GameCtrlBase
             enginePower = 0;
             return;
         }
-        //越接近上限动力越小
-        float rate = 1f - Mathf.Clamp01(relativeVelocity.z / MaxVelocity());
+        //越接近上限动力越小; 氮气、漂移与加速带加速时全力推进, 直到提高后的上限
+        float rate = nos * driftCorrected * speedCorrected > 1 ? 1f : 1f - Mathf.Clamp01(relativeVelocity.z / MaxVelocity());
         enginePower = BaseAcceleration * (1f + power / 1000f) * Mathf.Max(rate, 0.2f);
     }
 

@@ -70,6 +70,7 @@ public class GameTutorialManager : GameCtrlBase {
         // so a chained ShowTutorial call reads the next value; for example, after step 0 the
         // counter is 1, and Step1's call shows the right-turn step.
         GameManager.playerInfo.gameguide++;
+        GameManager.playerInfo.isFirstGame = GameManager.playerInfo.gameguide < 7;
         LocalDataService.UpdatePlayerInfo(GameManager.playerInfo);
     }
 

@@ -97,6 +97,14 @@ public class UIManager : GameCtrlBase
 			});			
 		}
 		
+		// 新玩家首次启动: 先进入首个赛道的新手教学, 教学完成后才清除标记
+		if (GameManager.isFirstGame && playerInfo.isFirstGame)
+		{
+			GameManager.isFirstGame = false;
+			GameManager.StartGame(playerInfo, LocalDataService.GetStMapInfoById(1), LocalDataService.GetDyMapInfoById(1), LocalDataService.GetStCarInfoById(playerInfo.carid), LocalDataService.GetDyCarInfoByStId(playerInfo.carid), LocalDataService.GetStRoleById(playerInfo.roleid), LocalDataService.GetDyRoleById(playerInfo.roleid));
+			return;
+		}
+		
 		// Static, so only the first Start in a run shows the logo; later scene loads open the main
 		// menu.
 		if (firstGame) 

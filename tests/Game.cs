@@ -59,6 +59,12 @@ static class Game
     {
         string dir = Path.Combine(Path.GetTempPath(), "racegame-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_DATA_PATH", dir);
+        Reset();
+        return dir;
+    }
+
+    static void Reset()
+    {
         Host.Reset();
         foreach (var entry in initial)
         {
@@ -66,19 +72,27 @@ static class Game
             if (v is IList && !(v is Array)) v = Activator.CreateInstance(v.GetType(), v);
             entry.Key.SetValue(null, v);
         }
-        return dir;
     }
 
-    /// <summary>Boots the game on fresh data, after the given change to the saved player.</summary>
-    public static void Start(Action<PlayerInfo> setup = null)
+    /// <summary>Starts the game again on the same saved data, as a new run of it.</summary>
+    public static void Restart()
+    {
+        Reset();
+        Host.Boot(Scripts);
+        Host.Run(0.2f);
+    }
+
+    /// <summary>
+    /// Boots the game on fresh data, after the given change to the saved player; unless it is the
+    /// first start, the player is past the opening-track tutorial that a first start enters.
+    /// </summary>
+    public static void Start(Action<PlayerInfo> setup = null, bool firstStart = false)
     {
         Fresh();
-        if (setup != null)
-        {
-            PlayerInfo player = LocalDataService.GetPlayerInfo();
-            setup(player);
-            LocalDataService.UpdatePlayerInfo(player);
-        }
+        PlayerInfo player = LocalDataService.GetPlayerInfo();
+        player.isFirstGame = firstStart;
+        if (setup != null) setup(player);
+        LocalDataService.UpdatePlayerInfo(player);
         Host.Boot(Scripts);
         Host.Run(0.2f);
     }

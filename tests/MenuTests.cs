@@ -188,7 +188,7 @@ public class MenuTests
         Game.Click("GiftPopup/buttonlarge");
         Assert.Single(Activity.payments);
         Assert.Equal("首冲礼包", Activity.payments[0][0]);
-        Assert.Equal(0, Game.Player.nos);
+        Assert.Equal(3, Game.Player.nos);
         Assert.False(Game.Player.gift2);
         Assert.Null(LocalDataService.GetDyCarInfoByStId(3));
     }
@@ -201,7 +201,7 @@ public class MenuTests
         Game.Click("GiftPopup/buttonlarge");
         PurchaseManager.instance.OnPurchase();
         Game.Wait(0.2f);
-        Assert.Equal(5, Game.Player.nos);
+        Assert.Equal(8, Game.Player.nos);
         Assert.Equal(220, Game.Player.diamond);
         Assert.True(Game.Player.gift2);
         Assert.NotNull(LocalDataService.GetDyCarInfoByStId(3));
@@ -435,7 +435,7 @@ public class MenuTests
         Game.Click("MainMapUIPanel/bot/start");
         Game.Click("MainConfigureUIpanel/props/buy0");
         Game.Click("MainConfigureUIpanel/props/buy5");
-        Assert.Equal("1", Game.Text("MainConfigureUIpanel/props/buy0/prop0"));
+        Assert.Equal("4", Game.Text("MainConfigureUIpanel/props/buy0/prop0"));
         Assert.Contains("startSpeed [qdjs2]", Game.Screen);
         Assert.Equal(4500, Game.Player.money);
         Assert.Equal(65, Game.Player.diamond);

@@ -99,6 +99,7 @@ public class RaceTests
         Game.Wait(2);
         Assert.True(GameManager.isGaming);
         Assert.NotEqual("00", Race.UI("top/clock/second"));
+        Assert.DoesNotContain("MainGameUIPanel/count/", Game.Screen);
     }
 
     [Fact]
@@ -108,16 +109,10 @@ public class RaceTests
         Game.Wait(3);
         Assert.True(int.Parse(Race.UI("top/speed")) > 80);
         Assert.Equal("4", Race.UI("top/rank/totalranknum"));
-        GameObject right = Host.Find("MainGameUIPanel/bottom/operate/right");
-        Host.touchHandler(right, 0);
-        Game.Wait(0.5f);
-        Host.touchHandler(right, 2);
+        Host.Hold(Host.Find("MainGameUIPanel/bottom/operate/right"), 0.5f);
         Assert.True(car.transform.eulerAngles.y > 5f);
         Assert.False(car.isTurningRight);
-        GameObject left = Host.Find("MainGameUIPanel/bottom/operate/left");
-        Host.touchHandler(left, 0);
-        Game.Wait(6);
-        Host.touchHandler(left, 2);
+        Host.Hold(Host.Find("MainGameUIPanel/bottom/operate/left"), 6);
         Assert.Equal(1, car.curPowerPoint);
         Assert.True(Game.Shown("MainGameUIPanel/bottom/energy/point0/on"));
         Assert.True(car.currentWPIndex >= 2);
@@ -131,6 +126,8 @@ public class RaceTests
         Game.Click("MainGameUIPanel/bottom/operate/item2");
         Assert.Equal(1, Game.Player.nos);
         Assert.Equal(1.25f, car.nos);
+        Game.Wait(4);
+        Assert.True(int.Parse(Race.UI("top/speed")) > car.maxSpeed);
         Game.Click("MainGameUIPanel/bottom/operate/item3");
         Assert.Equal(0, Game.Player.magnet);
         Assert.True(car.isMagnet);
@@ -146,6 +143,8 @@ public class RaceTests
         Game.Click("MainGameUIPanel/bottom/operate/item0/skill");
         Assert.True(car.isDash);
         Assert.Equal(0, car.curPowerPoint);
+        Game.Wait(3);
+        Assert.All(Host.Find("MainGameUIPanel/bottom/cds").GetComponentsInChildren<Collider>(true), cd => Assert.False(cd.enabled));
     }
 
     [Fact]
@@ -176,6 +175,7 @@ public class RaceTests
         int rivalHp = rival.curHp;
         rival.transform.position = car.transform.position;
         Game.Wait(0.1f);
+        Assert.True(Game.Shown("Car/body/Frict"));
         Assert.True(car.curHp < 275);
         Assert.True(rival.curHp < rivalHp);
         Assert.True(Host.Find("MainGameUIPanel/bottom/energybar").GetComponent<UISprite>().fillAmount > 0);
@@ -208,6 +208,32 @@ public class RaceTests
         Race.Drive(6);
         Assert.True(GameManager.playerCrashItemNum > 0);
         Assert.Equal(GameManager.playerCrashItemNum.ToString(), Race.UI("top/crashmode/playertargetnum"));
+    }
+
+    [Fact]
+    public void R5_AChaseRaceIsWonOnlyInFirstPlace()
+    {
+        CarCtrl car = Race.Start(3);
+        Race.Drive(45);
+        Assert.Equal(2, car.rank);
+        Assert.Equal(RaceManager.FailedType.Rank, RaceManager.failedType);
+        Assert.Equal("比赛失败", Game.Text("MainGameResultUIPanel/title1"));
+    }
+
+    [Fact]
+    public void R5_ACrashRaceGoesToWhoeverHits30TargetsFirst()
+    {
+        Race.Start(6);
+        GameManager.playerCrashItemNum = 29;
+        Race.Drive(8);
+        Assert.Equal("比赛获胜", Game.Text("MainGameResultUIPanel/title1"));
+        Race.Start(6);
+        GameManager.aiCrashItemNum = 29;
+        GameManager.carAIs[0].transform.position = Host.Find("Targets/t5").transform.position;
+        Game.Wait(0.1f);
+        Assert.True(Game.Shown("MainGameUIPanel/failedpanel/failed_crash"));
+        Game.Wait(3);
+        Assert.Equal("比赛失败", Game.Text("MainGameResultUIPanel/title1"));
     }
 
     [Fact]
@@ -327,39 +353,83 @@ public class RaceTests
     }
 
     [Fact]
-    public void R8_ARankUpPanelShowsWhenTheMileageRankImproves()
+    public void R8_ARankUpPanelShowsTheNewMileageRankAndAgainReplays()
     {
-        Race.Start(2, p => Race.Own(p, 10));
-        Race.Drive(45);
-        Assert.False(Game.Shown("RankUpPanel/myrank"));
-        Assert.True(LocalDataService.GetMyStMileageRank(Game.Player.teamname_cn).id <= 50);
+        Race.Start(2);
+        for (int i = 0; i < 600 && !Game.Shown("RankUpPanel/myrank"); i++) Race.Drive(0.1f);
+        Assert.Equal("名次:132254", Game.Text("RankUpPanel/myrank"));
+        Assert.Equal("烈焰50号", Game.Text("RankUpPanel/enemyname"));
+        Game.Wait(1);
+        Assert.Equal("名次:50", Game.Text("RankUpPanel/myrank"));
+        Game.Wait(3);
         Game.Click("MainGameResultUIPanel/restart");
         Game.Wait(1.5f);
         Assert.Equal(3, Scene);
-        Assert.Equal(25, Game.Player.sp);
+        Assert.Equal(20, Game.Player.sp);
+    }
+
+    /// <summary>Drives on until the tutorial shows a lesson's text.</summary>
+    static string Lesson()
+    {
+        for (int i = 0; i < 300 && !Game.Shown("GameTutorial/common/textFrame/text"); i++) Race.Drive(0.1f);
+        return Game.Text("GameTutorial/common/textFrame/text");
     }
 
     [Fact]
-    public void R9_TheOpeningTrackTeachesStepByStep()
+    public void R9_ANewPlayersFirstStartTeachesTheOpeningTrackThenOpensTheMenu()
     {
-        Game.Menu(p => p.uiguide = 7);
-        MainMenuUICtrl menu = MainMenuUICtrl.instance;
-        GameManager.StartGame(UIManager.instance.playerInfo, LocalDataService.GetStMapInfoById(1), LocalDataService.GetDyMapInfoById(1), menu.car, menu.hasCar, menu.roleInfo, menu.hasRoleInfo);
+        Game.Start(firstStart: true);
         Game.Wait(6);
-        Assert.Equal("点击左侧屏幕车辆会向左移动", Game.Text("GameTutorial/common/textFrame/text"));
+        Assert.Equal(1, GameManager.stMapInfo.id);
+        Assert.Equal("点击左侧屏幕车辆会向左移动", Lesson());
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, Game.Player.gameguide);
         Game.Click("GameTutorial/step1/step1Btn");
         Game.Wait(1);
-        Assert.Equal("点击右侧屏幕车辆会向右移动", Game.Text("GameTutorial/common/textFrame/text"));
+        Assert.Equal("点击右侧屏幕车辆会向右移动", Lesson());
         Game.Click("GameTutorial/step2/step2Btn");
         Game.Wait(1);
         Assert.False(Game.Shown("GameTutorial/common"));
         Assert.Equal(2, Game.Player.gameguide);
-        Race.Drive(10);
-        Assert.Equal("耗费能量释放角色的专属技能", Game.Text("GameTutorial/common/textFrame/text"));
+        Assert.Equal("耗费能量释放角色的专属技能", Lesson());
         Game.Click("GameTutorial/step4/step4Btn");
         Assert.Equal(3, Game.Player.gameguide);
         Assert.True(GameManager.carAIs[0].isFreezed);
+        Assert.Equal("不要放过任何一个游戏币，快试试磁铁道具", Lesson());
+        Game.Click("GameTutorial/step7/step7Btn");
+        Assert.True(GameManager.currentCar.isMagnet);
+        Assert.Equal("赛道内吃到的一个金币可以获得10游戏币", Game.Text("GameTutorial/common/textFrame/text"));
+        Assert.Equal(5, Game.Player.gameguide);
+        Game.Wait(2.5f);
+        Assert.Equal("试试氮气，它会让你快到不可思议", Lesson());
+        Game.Click("GameTutorial/step9/step9Btn");
+        Assert.Equal(1.25f, GameManager.currentCar.nos);
+        Assert.Equal("赛车快要散架了，你必须赶快修理它", Lesson());
+        GameManager.currentCar.curHp = 100;
+        Game.Click("GameTutorial/step10/step10Btn");
+        Assert.True(GameManager.currentCar.curHp > 100);
+        Assert.Equal(7, Game.Player.gameguide);
+        Assert.False(Game.Player.isFirstGame);
+        Race.Drive(60);
+        Game.Wait(2);
+        Assert.Equal(1, Scene);
+        Game.Click("LogoUIPanel/start");
+        Assert.Equal("点击领取获得5000金币和200钻石!", Game.Text("MessageBox/text"));
+        Game.Click("MessageBox/ok");
+        Assert.True(Game.Shown("UIGuidePanel/step1/next"));
+    }
+
+    [Fact]
+    public void R9_ATutorialLeftHalfWayComesBackOnTheNextStart()
+    {
+        Game.Start(firstStart: true);
+        Game.Wait(6);
+        Game.Click("GameTutorial/step1/step1Btn");
+        Application.Quit();
+        Assert.Equal(0, Game.Player.gameguide);
+        Game.Restart();
+        Game.Wait(6);
+        Assert.Equal(3, Scene);
+        Assert.Equal("点击左侧屏幕车辆会向左移动", Lesson());
     }
 }

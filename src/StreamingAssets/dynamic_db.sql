@@ -1,6 +1,6 @@
 CREATE TABLE playerinfo (id INTEGER PRIMARY KEY, userid TEXT, fightpoint INTEGER, money INTEGER, diamond INTEGER, teamname_cn TEXT, teamname_en TEXT, sp INTEGER, roleid INTEGER, carid INTEGER, nos INTEGER, magnet INTEGER, fix INTEGER, sptime TEXT, music REAL, sound REAL, uiguide INTEGER, gameguide INTEGER, openningspeedup REAL, rebornspeedup REAL, energybonus REAL, isBuyGift1 REAL, isBuyGift2 REAL, isFirstGame REAL, currentDay INTEGER, isSign REAL, adRewardCount INTEGER, gift1 REAL, gift2 REAL, language TEXT);
 INSERT INTO playerinfo VALUES
-(1,'',0,0,0,'闪电车队','Lightning Team',30,-1,1,0,0,0,'',1,1,0,0,0,0,0,0,0,1,0,0,0,0,0,'中文');
+(1,'',0,0,0,'闪电车队','Lightning Team',30,-1,1,3,3,3,'',1,1,0,0,0,0,0,0,0,1,0,0,0,0,0,'中文');
 
 CREATE TABLE achievement (id INTEGER PRIMARY KEY, content_cn TEXT, content_en TEXT, num INTEGER, totalnum INTEGER, rewardcontent_cn TEXT, rewardcontent_en TEXT, rewardtype TEXT, rewardid INTEGER, rewardnum INTEGER, iscomplete REAL, isgain REAL);
 INSERT INTO achievement VALUES

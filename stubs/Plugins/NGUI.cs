@@ -113,7 +113,8 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = "";
-    public float fillAmount = 1;
+    float fill = 1;
+    public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 
 public class UI2DSprite : UIWidget

@@ -43,7 +43,7 @@ namespace UnityEngine
         public static GameObject Find(string path)
         {
             path = path.Trim('/');
-            List<GameObject> live = AllObjects().Where(g => g.activeInHierarchy).ToList();
+            List<GameObject> live = AllObjects().Where(Seen).ToList();
             return live.FirstOrDefault(g => PathOf(g) == path) ?? live.FirstOrDefault(g => PathOf(g).EndsWith("/" + path));
         }
 
@@ -58,9 +58,27 @@ namespace UnityEngine
             return lines;
         }
 
+        /// <summary>
+        /// Active, not a sprite filled to 0, and neither it nor a parent is a widget or panel faded
+        /// out (alpha 0).
+        /// </summary>
+        public static bool Seen(GameObject g)
+        {
+            if (!g.activeInHierarchy || g.components.Any(c => Amount(c, "fillAmount") <= 0)) return false;
+            for (Transform t = g.transform; t != null; t = t.parent)
+                if (t.gameObject.components.Any(c => Amount(c, "alpha") <= 0)) return false;
+            return true;
+        }
+
+        static float Amount(Component c, string name)
+        {
+            PropertyInfo p = c.GetType().GetProperty(name);
+            return p != null && p.PropertyType == typeof(float) ? (float)p.GetValue(c) : 1;
+        }
+
         static void Describe(GameObject go, List<string> lines)
         {
-            if (!go.activeInHierarchy) return;
+            if (!Seen(go)) return;
             string shown = null;
             bool tappable = false;
             foreach (Component c in go.components)
@@ -101,6 +119,15 @@ namespace UnityEngine
             Frame();
             if (to != from) { touchHandler(to, 1); Frame(); }
             touchHandler(to, 2);
+            Frame();
+        }
+
+        /// <summary>A touch pressed on an object, held for that many simulated seconds, and lifted.</summary>
+        public static void Hold(GameObject go, float seconds)
+        {
+            touchHandler(go, 0);
+            Run(seconds);
+            touchHandler(go, 2);
             Frame();
         }
 

@@ -2,6 +2,7 @@
 // [RuntimeInitializeOnLoadMethod] methods, loads build scene 0, then reads commands, one a line:
 //   click <path> [<path>] a tap on that UI object, or a touch pressed on the first and lifted on
 //                         the second
+//   hold <path> <secs>    a touch kept pressed on that UI object that long, then lifted
 //   wait <seconds>        advance simulated time
 //   key <KeyCode> [secs]  hold a key that long (one frame by default)
 //   screen                print the active UI: each visible object's path with its text or sprite,
@@ -34,6 +35,12 @@ static class Player
                     if (targets.Contains(null)) { Console.WriteLine("no active object " + arg); break; }
                     Host.Click(targets[0], targets.Length > 1 ? targets[1] : null);
                     break;
+                case "hold":
+                    string[] held = arg.Split(' ');
+                    GameObject pressed = Host.Find(held[0]);
+                    if (pressed == null) { Console.WriteLine("no active object " + held[0]); break; }
+                    Host.Hold(pressed, float.Parse(held[1], CultureInfo.InvariantCulture));
+                    break;
                 case "wait":
                     Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                     break;
@@ -60,7 +67,7 @@ static class Player
                     Application.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: click <path> [<path>], wait <seconds>, key <KeyCode> [seconds], screen, quit");
+                    Console.WriteLine("commands: click <path> [<path>], hold <path> <seconds>, wait <seconds>, key <KeyCode> [seconds], screen, quit");
                     break;
             }
         }
