@@ -32,6 +32,7 @@ public static class GameStart
                 }
                 UIManager uiManager = Root<UIManager>("UIRoot", "2DUI", "3DUI");
                 uiManager.ui = uiManager["2DUI"].target.gameObject;
+                uiManager.ui.layer = LayerMask.NameToLayer("UI");
                 break;
             case "MainGame":
                 GameObject cameraRig = new GameObject("CarCamera");
@@ -45,6 +46,7 @@ public static class GameStart
                 GameManager gameManager = Root<GameManager>("GameManager", "uiroot", "sceneroot", "carroot", "minimaproot", "audioroot");
                 //界面相机: 金币动画用它换算屏幕位置
                 gameManager["uiroot"].target.gameObject.AddComponent<Camera>();
+                gameManager["uiroot"].target.gameObject.layer = LayerMask.NameToLayer("UI");
                 gameManager.gameObject.AddComponent<RaceManager>();
                 gameManager.gameObject.AddComponent<EffectManager>();
                 break;

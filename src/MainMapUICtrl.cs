@@ -405,6 +405,8 @@ public class MainMapUICtrl : GameCtrlBase {
         if (UIManager.instance.playerInfo.diamond >= 300)
         {
             UIManager.instance.playerInfo.diamond -= 300;
+            LocalDataService.UpdatePlayerInfo(UIManager.instance.playerInfo);
+            UpdateUIFortuneInfo();
             DyMapInfo[] dys = LocalDataService.GetAllDyMapInfo();
             foreach (DyMapInfo temp in dys)
             {

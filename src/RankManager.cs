@@ -127,7 +127,7 @@ public class RankManager : GameCtrlBase
                 if (newfpr.rank <= 49)
                 {
 
-                    int end = (fpr.id <= 50) ? fpr.id : 50;
+                    int end = (fpr.id <= 50) ? fpr.id - 1 : 50;
 
                     //待更新者出列
                     fpr.id = 999999;
@@ -178,9 +178,10 @@ public class RankManager : GameCtrlBase
         if (!newmlr.name.Equals(mlr.name) && newmlr.rank <= mlr.rank)
         {
             RankUpManager.OpenRankUpPanel(GameManager.uiroot, mlr, newmlr,MainGameResultUICtrl.OpenMainGameResultUI);
+            mlr.mileage /= 1000; //排行榜按公里记录
             if (newmlr.rank <= 49)
             {
-                int end = (mlr.id <= 50) ? mlr.id : 50;
+                int end = (mlr.id <= 50) ? mlr.id - 1 : 50;
                 //待更新者出列
                 mlr.id = 999999;
                 LocalDataService.UpdateStMileageRank(mlr);

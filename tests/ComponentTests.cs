@@ -71,6 +71,16 @@ public class ComponentTests
     }
 
     [Fact]
+    public void P7_TheShowroomTurnsUnderADrag()
+    {
+        Game.Menu(p => p.uiguide = 6);
+        Transform view = MainMenu3DUICtrl.instance.rotateCamera.transform;
+        float heading = view.eulerAngles.y;
+        Host.Drag(Host.Find("MainMenuUIPanel/middle/carBoxCollider"), new Vector2(300, 0), 1);
+        Assert.NotEqual(heading, view.eulerAngles.y);
+    }
+
+    [Fact]
     public void P7_RaceComponentsFollowTheCar()
     {
         CarCtrl car = Race.Start(9);

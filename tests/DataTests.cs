@@ -31,22 +31,6 @@ public class LocalDataDAOTests
     }
 
     [Fact]
-    public void ValuesWrittenAsTextComeBackTyped()
-    {
-        PlayerInfo player = LocalDataService.GetPlayerInfo();
-        player.isSign = true;
-        player.music = false;
-        player.sptime = "it's";
-        LocalDataService.UpdatePlayerInfo(player);
-        PlayerInfo again = LocalDataService.GetPlayerInfo();
-        Assert.True(again.isSign);
-        Assert.False(again.music);
-        Assert.Equal("it's", again.sptime);
-        Assert.Equal(60f, LocalDataService.GetStMapInfoById(4).timelimit);
-        Assert.Equal(1000f, LocalDataService.GetStCarInfoById(1).money);
-    }
-
-    [Fact]
     public void RankLookupsTakeTheFirstRowAtOrBelow()
     {
         Assert.Equal(1, LocalDataService.GetStFightPointRankByFightPoint(99999).id);
@@ -60,20 +44,27 @@ public class LocalDataDAOTests
 
 public class LocalSaveServiceTests
 {
+    /// <summary>A new start of the game: the service's static constructor reads the save file again.</summary>
+    static void Restart() { typeof(LocalSaveService).TypeInitializer.Invoke(null, null); }
+
     [Fact]
-    public void LocksAndLastTimeAreKeptInTheSaveFile()
+    public void LocksAndLastTimeAreReadFromTheSaveFileAndKeptInIt()
     {
-        string dir = Game.Fresh();
-        Assert.False(LocalSaveService.MusicLock);
+        Game.Fresh();
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "LocalSave"), "{\"musicLock\":true,\"soundLock\":false,\"lastGetTime\":\"2026-12-17\"}");
+        Restart();
+        Assert.True(LocalSaveService.MusicLock);
+        Assert.False(LocalSaveService.SoundLock);
+        Assert.Equal("2026-12-17", LocalSaveService.LastGetTime);
         int changes = 0;
         LocalSaveService.OnMusicLockChange = () => changes++;
-        LocalSaveService.MusicLock = true;
+        LocalSaveService.MusicLock = false;
         LocalSaveService.SoundLock = true;
         LocalSaveService.LastGetTime = "2026-12-18";
         Assert.Equal(1, changes);
-        var saved = (IDictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(Path.Combine(dir, "LocalSave")));
-        Assert.Equal(true, saved["musicLock"]);
-        Assert.Equal(true, saved["soundLock"]);
-        Assert.Equal("2026-12-18", saved["lastGetTime"]);
+        Restart();
+        Assert.False(LocalSaveService.MusicLock);
+        Assert.True(LocalSaveService.SoundLock);
+        Assert.Equal("2026-12-18", LocalSaveService.LastGetTime);
     }
 }

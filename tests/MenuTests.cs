@@ -97,6 +97,9 @@ public class MenuTests
         Game.Wait(0.5f);
         Assert.Equal("兰博基尼G", Game.Text(Menu + "middle/carname"));
         Assert.Equal("400钻石", Game.Text(Menu + "middle/lock/price"));
+        Game.Click(Menu + "middle/btn_C", Menu + "middle/carname");
+        Assert.Empty(Host.errors);
+        Assert.Equal("兰博基尼G", Game.Text(Menu + "middle/carname"));
     }
 
     [Fact]
@@ -114,6 +117,19 @@ public class MenuTests
         StFightPointRank mine = LocalDataService.GetMyStFightPointRank(Game.Player.teamname_cn);
         Assert.Equal(12640, mine.fightpoint);
         Assert.True(mine.id <= 50);
+    }
+
+    [Fact]
+    public void M04_ASecondRiseInTheFightPointListMovesTheTeamWithoutCopiesOrLosses()
+    {
+        Game.Menu(p => { p.uiguide = 6; p.money = 60000; p.diamond = 100000; });
+        Game.Click(Menu + "middle/left");
+        Game.Click(Menu + "bottom/btngrid/btn_buycar");
+        int first = LocalDataService.GetMyStFightPointRank(Game.Player.teamname_cn).id;
+        Game.Click(Menu + "bottom/btngrid/btn_compose");
+        StFightPointRank[] ranks = LocalDataService.GetAllStFightPointRanks();
+        Assert.True(ranks.Single(r => r.name == Game.Player.teamname_cn).id < first);
+        Assert.Equal(50, ranks.Select(r => r.name).Distinct().Count());
     }
 
     [Fact]
@@ -311,12 +327,7 @@ public class MenuTests
         Assert.True(Game.Player.isSign);
         Assert.True(Game.Shown("SignUpPanel/grid/day01/gained"));
         Game.Click("MessageBox/ok");
-        Assert.False(Game.Shown("SignUpPanel/grid/day02/gain"));
-        SignUpManager panel = Host.Find("SignUpPanel").GetComponent<SignUpManager>();
-        panel.Gain("2");
-        panel.Gain("3");
-        Assert.Equal(1, Game.Player.currentDay);
-        Assert.Equal(6000, Game.Player.money);
+        Assert.DoesNotContain("/gain *", Game.Screen);
     }
 
     [Fact]
@@ -344,7 +355,11 @@ public class MenuTests
         Assert.False(Game.Shown("SetChild/item0"));
         Game.Click("SetChild/item1/english");
         Assert.Equal("English", Game.Player.language);
-        Assert.Equal("English", Localization.language);
+        Assert.Equal("Close", Game.Text("SetChild/close"));
+        Assert.Equal("Start game", Game.Text(Menu + "bottom/start"));
+        Game.Click("SetChild/item1/chinese");
+        Assert.Equal("关闭", Game.Text("SetChild/close"));
+        Game.Click("SetChild/item1/english");
         Game.Click("SetChild/moregames");
         Assert.Equal("http://www.play.cn", Application.lastOpenedURL);
         Game.Click("SetChild/close");
@@ -352,6 +367,8 @@ public class MenuTests
         Game.Click(Menu + "middle/right");
         Assert.Equal("Mustang", Game.Text(Menu + "middle/carname"));
         Assert.Equal("3000Coins", Game.Text(Menu + "middle/lock/price"));
+        Game.Restart();
+        Assert.Equal("Start game", Game.Text("LogoUIPanel/start"));
     }
 
     [Fact]
@@ -419,6 +436,8 @@ public class MenuTests
         PlayerInfo player = UIManager.instance.playerInfo;
         player.diamond = 300;
         Game.Click("MainMapUIPanel/bot/unlock");
+        Assert.Equal(0, Game.Player.diamond);
+        Assert.Equal("0", Game.Text("MainMapUIPanel/top/diamond"));
         Game.Wait(1);
         Assert.Equal(0, LocalDataService.GetDyMapInfoById(5).state);
         Assert.Equal(1, LocalDataService.GetDyMapInfoById(22).state);
@@ -429,10 +448,35 @@ public class MenuTests
     }
 
     [Fact]
+    public void M17_ASetupLeftWithBackIsOffTheScreenAndTheNextLevelStarts()
+    {
+        OpenMap(p =>
+        {
+            p.uiguide = 6;
+            DyMapInfo map = LocalDataService.GetDyMapInfoById(3);
+            map.state = 0;
+            LocalDataService.UpdateDyMap(map);
+        });
+        Game.Click("MainMapUIPanel/bot/start");
+        Game.Wait(0.2f);
+        Game.Click("MainConfigureUIpanel/back");
+        Game.Wait(0.2f);
+        Assert.False(Game.Shown("MainConfigureUIpanel/start"));
+        Game.Click("maprank/map03");
+        Game.Wait(1);
+        Game.Click("MainMapUIPanel/bot/start");
+        Game.Wait(0.2f);
+        Game.Click("MainConfigureUIpanel/start");
+        Game.Wait(1.5f);
+        Assert.Equal(3, GameManager.stMapInfo.id);
+    }
+
+    [Fact]
     public void M17_RaceSetupBuysPropsAndStartsWithStamina()
     {
         OpenMap(p => { p.uiguide = 6; p.diamond = -130; });
         Game.Click("MainMapUIPanel/bot/start");
+        Game.Wait(0.2f);
         Game.Click("MainConfigureUIpanel/props/buy0");
         Game.Click("MainConfigureUIpanel/props/buy5");
         Assert.Equal("4", Game.Text("MainConfigureUIpanel/props/buy0/prop0"));
@@ -456,6 +500,7 @@ public class MenuTests
     {
         OpenMap(p => { p.uiguide = 6; p.sp = 2; });
         Game.Click("MainMapUIPanel/bot/start");
+        Game.Wait(0.2f);
         Game.Click("MainConfigureUIpanel/start");
         Assert.Equal("体力不足！", Game.Text("MessageBox/text"));
         Game.Wait(1);

@@ -25,6 +25,7 @@ static class Race
         Game.Click(string.Format("maprank/map{0:00}", level));
         Game.Wait(1);
         Game.Click("MainMapUIPanel/bot/start");
+        Game.Wait(0.2f);
         Game.Click("MainConfigureUIpanel/start");
         Game.Wait(1.5f);
     }
@@ -336,7 +337,9 @@ public class RaceTests
         Race.Start(2, p => Race.Own(p, 10));
         Race.Drive(45);
         Assert.Equal("比赛获胜", Game.Text("MainGameResultUIPanel/title1"));
+        Assert.Contains("MainGameResultUIPanel/resume \"返回\"", Game.Screen);
         Game.Wait(4);
+        Assert.Contains("MainGameResultUIPanel/resume * \"返回\"", Game.Screen);
         DyMapInfo map = LocalDataService.GetDyMapInfoById(2);
         Assert.True(map.star >= 1);
         Assert.NotEqual("00:00.000", map.btime);
@@ -366,6 +369,24 @@ public class RaceTests
         Game.Wait(1.5f);
         Assert.Equal(3, Scene);
         Assert.Equal(20, Game.Player.sp);
+    }
+
+    [Fact]
+    public void R8_TheMileageListKeepsKilometresAndMovesTheTeamWithoutCopiesOrLosses()
+    {
+        Race.Start(2);
+        DyRoleInfo role = LocalDataService.GetDyRoleById(1);
+        foreach (int metres in new[] { 100000, 300000 })
+        {
+            role.mileage = metres;
+            LocalDataService.UpdateDyRole(role);
+            RankManager.UpdateMileageRank();
+        }
+        StMileageRank[] ranks = LocalDataService.GetAllStMileageRanks();
+        StMileageRank mine = ranks.Single(r => r.name == Game.Player.teamname_cn);
+        Assert.Equal(300, mine.mileage);
+        Assert.Equal(44, mine.rank);
+        Assert.Equal(50, ranks.Select(r => r.name).Distinct().Count());
     }
 
     /// <summary>Drives on until the tutorial shows a lesson's text.</summary>

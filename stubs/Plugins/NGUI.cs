@@ -42,9 +42,46 @@ public static class NGUITools
     }
 }
 
+/// <summary>
+/// The fixed labels' language. The "Localization" text asset is a table: a line a key, a column a
+/// language (the first line names them, the first language is the default). Setting the language
+/// keeps it in PlayerPrefs for the next start and sends OnLocalize to every object.
+/// </summary>
 public static class Localization
 {
-    public static string language { get; set; }
+    static string[][] table;
+    static string current;
+
+    public static string language
+    {
+        get { return current ?? PlayerPrefs.GetString("Language", Table()[0][1]); }
+        set
+        {
+            current = value;
+            PlayerPrefs.SetString("Language", value);
+            foreach (GameObject root in Host.Roots()) root.BroadcastMessage("OnLocalize");
+        }
+    }
+
+    static string[][] Table()
+    {
+        return table ?? (table = Resources.Load<TextAsset>("Localization").text.Split('\n').Where(l => l.Length > 0).Select(l => l.Split(',')).ToArray());
+    }
+
+    public static string Get(string key)
+    {
+        int column = Array.IndexOf(Table()[0], language);
+        return Table().First(row => row[0] == key)[column];
+    }
+}
+
+/// <summary>A label whose text is its key's text in the current language.</summary>
+public class UILocalize : MonoBehaviour
+{
+    public string key;
+
+    void OnEnable() { OnLocalize(); }
+    void OnLocalize() { GetComponent<UILabel>().text = Localization.Get(key); }
 }
 
 [Serializable]
@@ -175,7 +212,7 @@ public class UICamera : MonoBehaviour
         Collider[] colliders = go.GetComponents<Collider>();
         Collider hit = colliders.FirstOrDefault(c => c.enabled);
         bool reached = colliders.Length == 0 || hit != null;
-        if (reached) lastHit = new RaycastHit { collider = hit, point = go.transform.position };
+        if (hit != null) lastHit = new RaycastHit { collider = hit, point = go.transform.position };
         if (phase == 0)
         {
             Input.SetKey(KeyCode.Mouse0, true);

@@ -59,15 +59,23 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Active, not a sprite filled to 0, and neither it nor a parent is a widget or panel faded
-        /// out (alpha 0).
+        /// Active, not a sprite filled to 0, neither it nor a parent a widget or panel faded out
+        /// (alpha 0), and, under the UI layer, placed within the screen from the top UI-layer
+        /// object (in a scroll view, by the view's place: the list scrolls).
         /// </summary>
         public static bool Seen(GameObject g)
         {
             if (!g.activeInHierarchy || g.components.Any(c => Amount(c, "fillAmount") <= 0)) return false;
+            Transform placed = null, ui = null;
             for (Transform t = g.transform; t != null; t = t.parent)
+            {
                 if (t.gameObject.components.Any(c => Amount(c, "alpha") <= 0)) return false;
-            return true;
+                if (placed == null && t.gameObject.components.Any(c => c.GetType().Name == "UIScrollView")) placed = t;
+                if (t.gameObject.layer == Physics.UILayer) ui = t;
+            }
+            if (ui == null) return true;
+            Vector3 p = ui.InverseTransformPoint((placed ?? g.transform).position);
+            return Math.Abs(p.x) <= UnityEngine.Screen.width / 2f && Math.Abs(p.y) <= UnityEngine.Screen.height / 2f;
         }
 
         static float Amount(Component c, string name)
@@ -87,8 +95,10 @@ namespace UnityEngine
                 string text = Member(c, "text"), sprite = Member(c, "spriteName");
                 if (!string.IsNullOrEmpty(text)) shown = "\"" + text.Replace("\n", "\\n") + "\"";
                 else if (!string.IsNullOrEmpty(sprite) && shown == null) shown = "[" + sprite + "]";
-                if (c.GetType().Name == "UIButton" || c.GetType().Name == "UIEventTrigger") tappable = true;
+                if ((c.GetType().Name == "UIButton" && (bool)c.GetType().GetField("isEnabled").GetValue(c)) || c.GetType().Name == "UIEventTrigger") tappable = true;
             }
+            Collider[] colliders = go.GetComponents<Collider>();
+            if (colliders.Length > 0 && colliders.All(c => !c.enabled)) tappable = false;
             if (shown != null || tappable) lines.Add(PathOf(go) + (tappable ? " *" : "") + (shown != null ? " " + shown : ""));
             foreach (Transform child in go.transform.children.ToList()) Describe(child.gameObject, lines);
         }
@@ -129,6 +139,27 @@ namespace UnityEngine
             Run(seconds);
             touchHandler(go, 2);
             Frame();
+        }
+
+        /// <summary>
+        /// A touch pressed on an object, moved by that many pixels over that many simulated seconds
+        /// (an equal part each frame, as Input's touch), and lifted.
+        /// </summary>
+        public static void Drag(GameObject go, Vector2 delta, float seconds)
+        {
+            touchHandler(go, 0);
+            Input.SetTouch(new Touch { phase = TouchPhase.Began });
+            Frame();
+            int frames = Math.Max(1, (int)Math.Round(seconds / frameTime));
+            for (int i = 0; i < frames; i++)
+            {
+                Input.SetTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = delta * (1f / frames) });
+                Frame();
+            }
+            touchHandler(go, 2);
+            Input.SetTouch(new Touch { phase = TouchPhase.Ended });
+            Frame();
+            Input.SetTouch(null);
         }
 
         /// <summary>

@@ -179,7 +179,7 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         /// <summary>Objects on the UI layer are drawn on the screen and take no part in physics.</summary>
-        static readonly int UILayer = LayerMask.NameToLayer("UI");
+        internal static readonly int UILayer = LayerMask.NameToLayer("UI");
         static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
         internal static void Forget(Collider c) { touching.RemoveWhere(p => p.Item1 == (object)c || p.Item2 == (object)c); }

@@ -36,8 +36,13 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly Gyroscope gyroscope = new Gyroscope { attitude = Quaternion.identity };
         public static Gyroscope gyro { get { return gyroscope; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int i) { throw new ArgumentException("no touch " + i); }
+        static Touch? touch;
+        public static int touchCount { get { return touch.HasValue ? 1 : 0; } }
+        public static Touch GetTouch(int i)
+        {
+            if (i != 0 || !touch.HasValue) throw new ArgumentException("no touch " + i);
+            return touch.Value;
+        }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static Vector3 acceleration { get { return Vector3.zero; } }
         public static bool GetKey(KeyCode k) { return held.Contains(k); }
@@ -54,8 +59,10 @@ namespace UnityEngine
             if (pressed && held.Add(k)) down.Add(k);
             else if (!pressed && held.Remove(k)) up.Add(k);
         }
+        /// <summary>The stand-in's own: the host's finger on the screen, or none.</summary>
+        public static void SetTouch(Touch? t) { touch = t; }
         internal static void EndFrame() { down.Clear(); up.Clear(); }
-        internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); }
+        internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); touch = null; }
     }
 
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }

@@ -3,6 +3,8 @@
 //   click <path> [<path>] a tap on that UI object, or a touch pressed on the first and lifted on
 //                         the second
 //   hold <path> <secs>    a touch kept pressed on that UI object that long, then lifted
+//   drag <path> <dx> <dy> [secs]  a touch pressed on that UI object, moved that many pixels over
+//                         the time (0.5 s by default), and lifted
 //   wait <seconds>        advance simulated time
 //   key <KeyCode> [secs]  hold a key that long (one frame by default)
 //   screen                print the active UI: each visible object's path with its text or sprite,
@@ -41,6 +43,13 @@ static class Player
                     if (pressed == null) { Console.WriteLine("no active object " + held[0]); break; }
                     Host.Hold(pressed, float.Parse(held[1], CultureInfo.InvariantCulture));
                     break;
+                case "drag":
+                    string[] d = arg.Split(' ');
+                    GameObject dragged = Host.Find(d[0]);
+                    if (dragged == null) { Console.WriteLine("no active object " + d[0]); break; }
+                    Vector2 by = new Vector2(float.Parse(d[1], CultureInfo.InvariantCulture), float.Parse(d[2], CultureInfo.InvariantCulture));
+                    Host.Drag(dragged, by, d.Length > 3 ? float.Parse(d[3], CultureInfo.InvariantCulture) : 0.5f);
+                    break;
                 case "wait":
                     Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                     break;
@@ -67,7 +76,7 @@ static class Player
                     Application.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: click <path> [<path>], hold <path> <seconds>, wait <seconds>, key <KeyCode> [seconds], screen, quit");
+                    Console.WriteLine("commands: click <path> [<path>], hold <path> <seconds>, drag <path> <dx> <dy> [seconds], wait <seconds>, key <KeyCode> [seconds], screen, quit");
                     break;
             }
         }
