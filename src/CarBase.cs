@@ -49,7 +49,6 @@ public class CarBase : GameCtrlBase
     [NonSerialized] public int tempSpeed;
     [NonSerialized] public float maxSpeed;
     [NonSerialized] public float enginePower;
-    [NonSerialized] public int currentGear = 1;
     [NonSerialized] public AIType aiType = AIType.Null;
 
     //属性
@@ -294,13 +293,11 @@ public class CarBase : GameCtrlBase
         if (isFreezed)
             return;
         curRigidbody.drag = isDead ? 2f : isDrift ? 0.3f : 0.05f;
-        curRigidbody.angularDrag = isOnAir ? 0.05f : 5f;
     }
 
+    //驱动模型不分档位
     public void UpdateGear(Vector3 relativeVelocity)
     {
-        float rate = Mathf.Clamp01(relativeVelocity.z / Mathf.Max(MaxVelocity(), 0.01f));
-        currentGear = Mathf.Clamp(1 + (int)(rate * 5), 1, 5);
     }
 
     public void UpdateWheelGraphics(Vector3 relativeVelocity)
@@ -362,11 +359,7 @@ public class CarBase : GameCtrlBase
         transform.position = point.position;
         transform.rotation = point.rotation;
         this["body"].target.transform.localEulerAngles = Vector3.zero;
-        if (curRigidbody != null)
-        {
-            curRigidbody.velocity = Vector3.zero;
-            curRigidbody.angularVelocity = Vector3.zero;
-        }
+        curRigidbody.velocity = Vector3.zero;
         steer = 0;
         if (EffectManager.boom != null && EffectManager.boom.transform.IsChildOf(transform))
         {
@@ -398,15 +391,12 @@ public class CarBase : GameCtrlBase
     {
         canDrive = false;
         throttle = 0;
-        while (curRigidbody != null && curRigidbody.velocity.magnitude > 0.1f)
+        while (curRigidbody.velocity.magnitude > 0.1f)
         {
             curRigidbody.velocity *= 0.9f;
             yield return new WaitForFixedUpdate();
         }
-        if (curRigidbody != null)
-        {
-            curRigidbody.velocity = Vector3.zero;
-        }
+        curRigidbody.velocity = Vector3.zero;
     }
 
     //加速带: 5 秒内提高速度上限

@@ -9,8 +9,6 @@ public static class CarLightSettingManager
     public static void InitCarLightSetting(int sceneId, Light light)
     {
         SysCarLightSettings settings = LocalDataDAO.GetObjectInfoById<SysCarLightSettings>(sceneId);
-        if (settings == null)
-            return;
         light.type = (LightType)Enum.Parse(typeof(LightType), settings.type);
         light.intensity = settings.intensity;
         light.range = settings.range;

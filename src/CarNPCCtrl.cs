@@ -3,8 +3,8 @@
  * in x and z. A moving vehicle takes the stats of car 999 and starts at the first point of its own
  * route. Each frame it finds the closest route point, moves on to the next one once that point is
  * behind it, and steers and throttles toward it. Running past the last point destroys the vehicle.
- * A player hit in the race scene (build index 3) shakes the camera by vehicle type, lets the vehicle tumble,
- * and starts the player's destruction if their HP is already 0.
+ * A player hit in the race scene (build index 3) shakes the camera by vehicle type, lets the
+ * vehicle tumble, and starts the player's destruction if their HP is already 0.
  */
 using System.Collections;
 using System.Collections.Generic;

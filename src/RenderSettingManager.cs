@@ -8,8 +8,6 @@ public static class RenderSettingManager
     public static void InitRenderSetting(int sceneId)
     {
         SysRenderSettings settings = LocalDataDAO.GetObjectInfoById<SysRenderSettings>(sceneId);
-        if (settings == null)
-            return;
         float[] fog = Tools.ParseStringToColorRGBA(settings.fogColor);
         RenderSettings.fog = true;
         RenderSettings.fogColor = new Color(fog[0], fog[1], fog[2], fog[3]);

@@ -28,7 +28,10 @@ public class WayPointTrigger : MonoBehaviour
             {
                 _carBase.templap++;
                 //1 号路点即起终点线: 跑完新的一圈时结算
-                if (_carBase.templap > _carBase.lap) RaceManager.instance.RaceFinished(_carBase);
+                if (_carBase.templap > _carBase.lap)
+                {
+                    RaceManager.instance.RaceFinished(_carBase);
+                }
             }
             else if (int.Parse(this.name) == WayPointManager.instance.wayPoints.Count && _carBase.currentWPIndex == 1)
             {

@@ -155,30 +155,27 @@ public class ComponentTests
     {
         Game.Fresh();
         GameObject db = new GameObject("db");
-        db.AddComponent<InvDatabase>().items = new List<InvBaseItem>
-        {
-            new InvBaseItem { id16 = 1, name = "Sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 3, maxItemLevel = 5 },
-            new InvBaseItem { id16 = 2, name = "Boots", slot = InvBaseItem.Slot.Boots },
-        };
+        InvBaseItem sword = new InvBaseItem { id16 = 1, slot = InvBaseItem.Slot.First, minItemLevel = 3, maxItemLevel = 5 };
+        db.AddComponent<InvDatabase>().items = new List<InvBaseItem> { sword, new InvBaseItem { id16 = 2, slot = InvBaseItem.Slot.Second } };
         GameObject hero = new GameObject("hero");
         hero.AddComponent<EquipItems>().itemIDs = new[] { 1, 7 };
         Host.Frame();
         InvEquipment equipment = hero.GetComponent<InvEquipment>();
-        Assert.InRange(equipment.GetItem(InvBaseItem.Slot.Weapon).itemLevel, 3, 5);
+        Assert.InRange(equipment.GetItem(InvBaseItem.Slot.First).itemLevel, 3, 5);
         Assert.Null(hero.GetComponent<EquipItems>());
         GameObject dice = new GameObject("dice");
         dice.AddComponent<EquipRandomItem>().equipment = equipment;
-        InvGameItem sword = equipment.GetItem(InvBaseItem.Slot.Weapon);
+        InvGameItem first = equipment.GetItem(InvBaseItem.Slot.First);
         Host.Click(dice);
-        Assert.True(equipment.GetItem(InvBaseItem.Slot.Boots) != null || equipment.GetItem(InvBaseItem.Slot.Weapon) != sword);
+        Assert.True(equipment.GetItem(InvBaseItem.Slot.Second) != null || equipment.GetItem(InvBaseItem.Slot.First) != first);
         GameObject slot = new GameObject("slot");
         UIEquipmentSlot ui = slot.AddComponent<UIEquipmentSlot>();
         ui.equipment = equipment;
-        ui.slot = InvBaseItem.Slot.Weapon;
+        ui.slot = InvBaseItem.Slot.First;
         Host.Click(slot);
-        Assert.Null(equipment.GetItem(InvBaseItem.Slot.Weapon));
+        Assert.Null(equipment.GetItem(InvBaseItem.Slot.First));
         Host.Click(slot);
-        Assert.Equal("Sword", equipment.GetItem(InvBaseItem.Slot.Weapon).baseItem.name);
+        Assert.Same(sword, equipment.GetItem(InvBaseItem.Slot.First).baseItem);
     }
 
     [Fact]

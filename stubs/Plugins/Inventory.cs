@@ -1,6 +1,6 @@
 // Stand-in for the base types of NGUI's inventory example that the game's copies of EquipItems,
-// EquipRandomItem and UIEquipmentSlot build on: items, their qualities, a database and an
-// equipment holder. Written from those callers.
+// EquipRandomItem and UIEquipmentSlot build on: items, a database, an equipment holder and the
+// slot a tap picks an item up from and puts it back in. Written from those callers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,27 +9,25 @@ using UnityEngine;
 [Serializable]
 public class InvBaseItem
 {
-    public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
+    public enum Slot { First, Second }
 
     public int id16;
-    public string name;
     public Slot slot;
-    public int minItemLevel = 1;
-    public int maxItemLevel = 50;
+    public int minItemLevel, maxItemLevel;
 }
 
 [Serializable]
 public class InvGameItem
 {
-    public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
+    /// <summary>Twelve qualities: the callers pick one of 0 to 11.</summary>
+    public enum Quality { Q0, Q1, Q2, Q3, Q4, Q5, Q6, Q7, Q8, Q9, Q10, Q11 }
 
     public int itemId;
-    public Quality quality = Quality.Sturdy;
-    public int itemLevel = 1;
+    public Quality quality;
+    public int itemLevel;
     [NonSerialized] public InvBaseItem baseItem;
 
     public InvGameItem(int id, InvBaseItem bi) { itemId = id; baseItem = bi; }
-    public string name { get { return baseItem == null ? null : quality + " " + baseItem.name; } }
 }
 
 public class InvDatabase : MonoBehaviour
@@ -50,14 +48,8 @@ public class InvEquipment : MonoBehaviour
 {
     InvGameItem[] items = new InvGameItem[Enum.GetValues(typeof(InvBaseItem.Slot)).Length];
 
-    public InvGameItem[] equippedItems { get { return items; } }
-
     /// <summary>Puts the item in its slot; gives back what stood there.</summary>
-    public InvGameItem Equip(InvGameItem item)
-    {
-        if (item == null || item.baseItem == null || item.baseItem.slot == InvBaseItem.Slot.None) return item;
-        return Replace(item.baseItem.slot, item);
-    }
+    public InvGameItem Equip(InvGameItem item) { return Replace(item.baseItem.slot, item); }
 
     public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
     {
@@ -74,15 +66,9 @@ public abstract class UIItemSlot : MonoBehaviour
 {
     /// <summary>The item a tap has picked up and not yet put down.</summary>
     public static InvGameItem heldItem;
-    public UILabel label;
 
     protected abstract InvGameItem observedItem { get; }
     protected abstract InvGameItem Replace(InvGameItem item);
 
     void OnClick() { heldItem = Replace(heldItem); }
-
-    void Update()
-    {
-        if (label != null) label.text = observedItem == null ? "" : observedItem.name;
-    }
 }

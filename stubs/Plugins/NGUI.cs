@@ -1,6 +1,6 @@
 // Stand-in for the NGUI interface package: only the members the game's scripts call, written from
 // those callers. Widgets hold their text, sprite, colour and size; nothing is drawn. A tap from the
-// host (UICamera.Tap) sends OnPress and OnClick to the tapped object, which buttons and event
+// host (UICamera.Touch) sends OnPress and OnClick to the tapped object, which buttons and event
 // triggers turn into their EventDelegate lists.
 using System;
 using System.Collections.Generic;
@@ -11,13 +11,6 @@ using Object = UnityEngine.Object;
 
 public static class NGUITools
 {
-    public static GameObject AddChild(GameObject parent)
-    {
-        GameObject go = new GameObject();
-        if (parent != null) { go.transform.SetParent(parent.transform, false); go.layer = parent.layer; }
-        return go;
-    }
-
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         GameObject go = (GameObject)Object.Instantiate(prefab, parent != null ? parent.transform : null, false);
@@ -97,7 +90,6 @@ public class EventDelegate
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { callback = call; }
-    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
     public void Execute()
     {
@@ -120,7 +112,6 @@ public class EventDelegate
         if (list == null) return;
         foreach (EventDelegate d in list.ToList()) d.Execute();
     }
-    public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
 }
 
 public abstract class UIRect : MonoBehaviour
@@ -130,7 +121,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-    public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
+    public enum AspectRatioSource { Free }
 
     public Color color = Color.white;
     public int width = 100;
@@ -154,15 +145,11 @@ public class UISprite : UIWidget
     public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 
-public class UI2DSprite : UIWidget
-{
-    public Sprite sprite2D;
-}
+public class UI2DSprite : UIWidget { }
 
 public class UIPanel : UIRect
 {
-    public float panelAlpha = 1;
-    public int depth;
+    float panelAlpha = 1;
     public Vector2 clipOffset;
     public override float alpha { get { return panelAlpha; } set { panelAlpha = value; } }
 }
@@ -231,10 +218,7 @@ public class UICamera : MonoBehaviour
     }
 }
 
-public class UIScrollView : MonoBehaviour
-{
-    public void ResetPosition() { }
-}
+public class UIScrollView : MonoBehaviour { }
 
 public class UIDragScrollView : MonoBehaviour
 {
@@ -251,7 +235,6 @@ public class UIGrid : MonoBehaviour
     public float cellWidth = 200;
     public float cellHeight = 200;
     public int maxPerLine;
-    public bool hideInactive = true;
     public bool repositionNow;
 
     void Start() { Reposition(); }
@@ -264,7 +247,7 @@ public class UIGrid : MonoBehaviour
     /// <summary>Lays the active children out in cells, in sibling or name order.</summary>
     public void Reposition()
     {
-        List<Transform> list = transform.Cast<Transform>().Where(t => !hideInactive || t.gameObject.activeSelf).ToList();
+        List<Transform> list = transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
         if (sorting == Sorting.Alphabetic) list = list.OrderBy(t => t.name, StringComparer.Ordinal).ToList();
         for (int i = 0; i < list.Count; i++)
         {
@@ -278,7 +261,7 @@ public class UIGrid : MonoBehaviour
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style;
     public float duration = 1;
@@ -288,8 +271,6 @@ public abstract class UITweener : MonoBehaviour
     float factor;
     int direction = 1;
     float startTime = -1;
-
-    public float tweenFactor { get { return factor; } }
 
     public static T Begin<T>(GameObject go, float duration) where T : UITweener { return Begin<T>(go, duration, 0); }
     public static T Begin<T>(GameObject go, float duration, float delay) where T : UITweener
@@ -331,8 +312,7 @@ public abstract class UITweener : MonoBehaviour
         if (Time.time < startTime) return;
         factor += direction * (duration > 0 ? Time.deltaTime / duration : 1);
         bool finished = false;
-        if (style == Style.Loop) { if (factor > 1) factor -= 1; }
-        else if (style == Style.PingPong)
+        if (style == Style.PingPong)
         {
             if (factor > 1) { factor = 2 - factor; direction = -1; }
             else if (factor < 0) { factor = -factor; direction = 1; }

@@ -24,8 +24,6 @@ namespace UnityEngine
             Debug.Log("Java call " + className + "." + method + "(" + string.Join(", ", args) + ")");
             return default(T);
         }
-        public void CallStatic(string method, params object[] args) { Call<object>(method, args); }
-        public T CallStatic<T>(string method, params object[] args) { return Call<T>(method, args); }
         public void Dispose() { }
     }
 

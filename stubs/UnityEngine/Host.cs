@@ -22,17 +22,17 @@ namespace UnityEngine
         internal static int pendingScene = -1;
 
         /// <summary>Length of one frame of simulated time, in seconds.</summary>
-        public static float frameTime = 1f / 30f;
+        const float frameTime = 1f / 30f;
         /// <summary>Set by Application.Quit.</summary>
         public static bool quitRequested;
         /// <summary>Every exception a game script threw inside a message or coroutine.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
 
         internal static void Register(GameObject g) { objects.Add(g); }
-        public static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed).ToList(); }
+        internal static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed).ToList(); }
         public static IEnumerable<GameObject> Roots() { return AllObjects().Where(g => g.transform.parent == null); }
 
-        public static string PathOf(GameObject g)
+        internal static string PathOf(GameObject g)
         {
             string path = g.name;
             for (Transform t = g.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
@@ -63,7 +63,7 @@ namespace UnityEngine
         /// (alpha 0), and, under the UI layer, placed within the screen from the top UI-layer
         /// object (in a scroll view, by the view's place: the list scrolls).
         /// </summary>
-        public static bool Seen(GameObject g)
+        static bool Seen(GameObject g)
         {
             if (!g.activeInHierarchy || g.components.Any(c => Amount(c, "fillAmount") <= 0)) return false;
             Transform placed = null, ui = null;
@@ -212,14 +212,6 @@ namespace UnityEngine
             foreach (Behaviour b in Live().Where(b => !b.started).ToList())
                 if (b.isActiveAndEnabled && !b.destroyed && !b.started) { b.started = true; Invoke(b, "Start", null); }
             Broadcast("Update");
-            foreach (MonoBehaviour m in Live().OfType<MonoBehaviour>().ToList())
-            {
-                foreach (var inv in m.invokes.Where(i => i.Key <= Time.time).ToList())
-                {
-                    m.invokes.Remove(inv);
-                    if (!m.destroyed) Invoke(m, inv.Value, null);
-                }
-            }
             Resume(w => !(w is WaitForEndOfFrame) && !(w is WaitForFixedUpdate));
             Broadcast("LateUpdate");
             Resume(w => w is WaitForEndOfFrame);
@@ -269,9 +261,9 @@ namespace UnityEngine
 
         class Deadline
         {
-            readonly double at; readonly bool real;
-            public Deadline(float seconds, bool real) { this.real = real; at = (real ? Time.unscaledNow : Time.now) + seconds; }
-            public bool Due() { return (real ? Time.unscaledNow : Time.now) >= at - 1e-6; }
+            readonly double at;
+            public Deadline(float seconds) { at = Time.now + seconds; }
+            public bool Due() { return Time.now >= at - 1e-6; }
         }
 
         internal static void RunCoroutine(Coroutine c, object unused)
@@ -291,8 +283,7 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
-                if (y is WaitForSeconds) y = new Deadline(((WaitForSeconds)y).seconds, false);
-                else if (y is WaitForSecondsRealtime) y = new Deadline(((WaitForSecondsRealtime)y).seconds, true);
+                if (y is WaitForSeconds) y = new Deadline(((WaitForSeconds)y).seconds);
                 c.waitingOn = y;
                 c.frame = Time.frameCount;
                 break;
@@ -314,7 +305,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to one component: the method of that name with no or one argument.</summary>
-        public static void Invoke(Component c, string name, object arg)
+        internal static void Invoke(Component c, string name, object arg)
         {
             MethodInfo m = FindMethod(c.GetType(), name);
             if (m == null) return;
@@ -429,47 +420,31 @@ namespace UnityEngine
     public static class Time
     {
         // Kept in double so that many equal frames add up to whole seconds.
-        internal static double now, unscaledNow, fixedNow;
+        internal static double now, fixedNow;
         public static float time { get { return (float)now; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
-        public static float unscaledTime { get { return (float)unscaledNow; } }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float fixedTime { get { return (float)fixedNow; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-        public static int frameCount { get; internal set; }
-        internal static float frameDelta, levelLoadTime;
+        internal static int frameCount;
+        internal static float frameDelta;
         internal static bool inFixedStep;
         internal static void BeginFrame(float dt)
         {
-            unscaledDeltaTime = dt; unscaledNow += dt;
             frameDelta = dt * timeScale; now += (double)dt * timeScale;
         }
         internal static void Reset()
         {
-            now = unscaledNow = fixedNow = 0;
-            unscaledDeltaTime = frameDelta = levelLoadTime = 0;
+            now = fixedNow = 0;
+            frameDelta = 0;
             timeScale = 1; frameCount = 0;
         }
     }
 
     public static class Debug
     {
-        /// <summary>Where log lines go; the player prints them.</summary>
-        public static Action<string> sink = Console.WriteLine;
-        public static bool isDebugBuild { get { return true; } }
-        public static void Log(object message) { sink("" + message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { sink("Warning: " + message); }
-        public static void LogError(object message) { sink("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception e) { sink("Exception: " + e); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
     }
 }

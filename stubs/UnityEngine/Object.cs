@@ -9,8 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
     {
@@ -18,7 +16,6 @@ namespace UnityEngine
         readonly int id = nextId++;
         internal bool destroyed;
         string objName;
-        public HideFlags hideFlags;
 
         public virtual string name { get { return objName; } set { objName = value; } }
         public int GetInstanceID() { return id; }
@@ -51,10 +48,8 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
         public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object o = Instantiate(original, null, true);
@@ -72,13 +67,6 @@ namespace UnityEngine
             if (original is GameObject) return copy;
             int index = Array.IndexOf(src.components.ToArray(), original);
             return copy.components[index];
-        }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return Host.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).Cast<Object>().ToArray();
         }
     }
 
@@ -101,10 +89,6 @@ namespace UnityEngine
             AddInternal(typeof(Transform));
             if (!asset) Host.Register(this);
         }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
@@ -123,8 +107,6 @@ namespace UnityEngine
             else if (was && !activeInHierarchy) Host.Deactivate(this);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         internal Component AddInternal(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
@@ -142,7 +124,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -160,19 +141,8 @@ namespace UnityEngine
             list.AddRange(g.GetComponents<T>());
             foreach (Transform c in g.transform.children.ToArray()) Collect(c.gameObject, list, inactive);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.DontRequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.DontRequireReceiver); }
-        public void SendMessage(string method, object value, SendMessageOptions options)
+        public void SendMessage(string method, object value = null)
         {
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour && !c.destroyed) Host.Invoke(c, method, value);
@@ -183,16 +153,6 @@ namespace UnityEngine
             SendMessage(method, value);
             foreach (Transform c in transform.children.ToArray()) c.gameObject.BroadcastMessage(method, value);
         }
-
-        public static GameObject Find(string path)
-        {
-            foreach (GameObject g in Host.AllObjects())
-                if (g.activeInHierarchy && (g.name == path || Host.PathOf(g) == path.TrimStart('/'))) return g;
-            return null;
-        }
-        public static GameObject FindWithTag(string t) { return FindGameObjectsWithTag(t).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string t) { return FindWithTag(t); }
-        public static GameObject[] FindGameObjectsWithTag(string t) { return Host.AllObjects().Where(g => g.activeInHierarchy && g.tag == t).ToArray(); }
     }
 
     public class Component : Object
@@ -203,22 +163,10 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return go.tag == t; }
-        public void SendMessage(string method) { go.SendMessage(method); }
-        public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-        public void BroadcastMessage(string method, object value = null) { go.BroadcastMessage(method, value); }
-        public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
-        public Collider collider { get { return go.GetComponent<Collider>(); } }
-        public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
     }
 
     public class Behaviour : Component
@@ -253,9 +201,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal readonly List<KeyValuePair<float, string>> invokes = new List<KeyValuePair<float, string>>();
-
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -264,11 +209,10 @@ namespace UnityEngine
             Host.RunCoroutine(c, null);
             return c;
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Host.FindMethod(GetType(), methodName);
-            IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+            IEnumerator e = (IEnumerator)m.Invoke(this, null);
             Coroutine c = StartCoroutine(e);
             c.methodName = methodName;
             return c;
@@ -278,27 +222,11 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) c.done = true;
             coroutines.RemoveAll(c => c.done);
         }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.Where(c => c.stack.Contains(routine)).ToList()) c.done = true;
-            coroutines.RemoveAll(c => c.done);
-        }
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null) return;
-            routine.done = true;
-            coroutines.Remove(routine);
-        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.done = true;
             coroutines.Clear();
         }
-        public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<float, string>(Time.time + time, methodName)); }
-        public void CancelInvoke() { invokes.Clear(); }
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Value == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.Value == methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -309,25 +237,9 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
     [AttributeUsage(AttributeTargets.Method)]
-    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
-    {
-        public RuntimeInitializeOnLoadMethodAttribute() { }
-        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
-    }
+    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 }

@@ -8,88 +8,42 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
     [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-    }
+    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8 }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float mass = 1;
         public float drag;
-        public float angularDrag = 0.05f;
         public bool useGravity = true;
         public bool isKinematic;
-        public bool detectCollisions = true;
-        public float maxAngularVelocity = 7;
         public RigidbodyConstraints constraints;
-        public CollisionDetectionMode collisionDetectionMode;
-        public RigidbodyInterpolation interpolation;
         public Vector3 centerOfMass;
-        internal Vector3 force, torque;
+        internal Vector3 force;
 
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-        public void AddForce(Vector3 f, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: force += f; break;
-                case ForceMode.Acceleration: force += f * mass; break;
-                case ForceMode.Impulse: velocity += f / mass; break;
-                case ForceMode.VelocityChange: velocity += f; break;
-            }
-        }
-        public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
-        public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.TransformDirection(f), mode); }
-        public void AddTorque(Vector3 t) { torque += t; }
-        public void AddRelativeTorque(Vector3 t) { torque += transform.TransformDirection(t); }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
-        public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - transform.position); }
+        public void AddForce(Vector3 f) { force += f; }
 
         internal void Integrate(float dt)
         {
-            if (isKinematic) { force = torque = Vector3.zero; return; }
+            if (isKinematic) { force = Vector3.zero; return; }
             Vector3 acc = force / mass + (useGravity ? Physics.gravity : Vector3.zero);
             velocity += acc * dt;
             velocity *= Mathf.Clamp01(1 - drag * dt);
-            angularVelocity += torque / mass * dt;
-            angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
-            if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
-            if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) angularVelocity.x = 0;
-            if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) angularVelocity.y = 0;
-            if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) angularVelocity.z = 0;
             Vector3 p = transform.position + velocity * dt;
             if (p.y < 0) { p.y = 0; if (velocity.y < 0) velocity.y = 0; }
             transform.position = p;
-            if (angularVelocity.sqrMagnitude > 0)
-                transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * Mathf.Rad2Deg * dt, angularVelocity) * transform.rotation;
-            force = torque = Vector3.zero;
+            force = Vector3.zero;
         }
     }
-
-    public class PhysicMaterial : Object { }
 
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-        public PhysicMaterial material;
         public Rigidbody attachedRigidbody
         {
             get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.gameObject.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
@@ -129,32 +83,16 @@ namespace UnityEngine
             }
         }
     }
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2;
-        public override Bounds bounds { get { return Box(center, new Vector3(radius * 2, height, radius * 2)); } }
-    }
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh;
-        public bool convex;
-    }
 
     public struct ContactPoint
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
         public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }
@@ -163,16 +101,7 @@ namespace UnityEngine
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
     public static class Physics
@@ -183,7 +112,6 @@ namespace UnityEngine
         static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
         internal static void Forget(Collider c) { touching.RemoveWhere(p => p.Item1 == (object)c || p.Item2 == (object)c); }
-        public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 
         static IEnumerable<Collider> Live()
         {
@@ -200,7 +128,7 @@ namespace UnityEngine
             var now = new HashSet<Tuple<Collider, Collider>>();
             foreach (var a in all)
             {
-                if (a.body == null || !a.body.detectCollisions) continue;
+                if (a.body == null) continue;
                 foreach (var b in all)
                 {
                     if (a == b || b.body == a.body) continue;
@@ -229,8 +157,8 @@ namespace UnityEngine
             Vector3 point = (ab.center + bb.center) * 0.5f;
             Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
             Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
-            Deliver(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = point, normal = (ab.center - bb.center).normalized, thisCollider = a, otherCollider = b } } });
-            Deliver(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = point, normal = (bb.center - ab.center).normalized, thisCollider = b, otherCollider = a } } });
+            Deliver(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = point } } });
+            Deliver(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = point } } });
         }
 
         static void Deliver(Collider c, string message, object arg)
@@ -245,7 +173,7 @@ namespace UnityEngine
             RaycastHit hit;
             return Raycast(origin, direction, out hit, maxDistance);
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = -1)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
         {
             hit = new RaycastHit();
             Vector3 d = direction.normalized;
@@ -254,23 +182,19 @@ namespace UnityEngine
             if (d.y < 0 && origin.y >= 0)
             {
                 float t = origin.y / -d.y;
-                if (t <= best) { best = t; found = true; hit = new RaycastHit { point = origin + d * t, normal = Vector3.up, distance = t }; }
+                if (t <= best) { best = t; found = true; hit = new RaycastHit { point = origin + d * t }; }
             }
             foreach (Collider c in Live())
             {
-                if (c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (c.isTrigger) continue;
                 float t;
                 if (RayBox(origin, d, c.bounds, out t) && t <= best)
                 {
                     best = t; found = true;
-                    hit = new RaycastHit { collider = c, point = origin + d * t, normal = -d, distance = t };
+                    hit = new RaycastHit { collider = c, point = origin + d * t };
                 }
             }
             return found;
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
-        {
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance);
         }
 
         static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float t)

@@ -3,19 +3,15 @@
 // game's own start code gives the build list through BuildSettings and makes each scene's objects.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public int buildIndex { get; internal set; }
         public string name { get { return buildIndex >= 0 && buildIndex < BuildSettings.scenes.Count ? BuildSettings.scenes[buildIndex] : ""; } }
-        public bool isLoaded { get { return buildIndex == Host.activeScene; } }
-        public bool IsValid() { return buildIndex >= 0; }
-        public GameObject[] GetRootGameObjects() { int b = buildIndex; return Host.Roots().Where(g => g.scene == b).ToArray(); }
     }
 
     /// <summary>The stand-in's own: the build's scene list, which Unity keeps in its build settings.</summary>
@@ -27,7 +23,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCountInBuildSettings { get { return BuildSettings.scenes.Count; } }
 
         public static Scene GetActiveScene() { return new Scene { buildIndex = Host.activeScene }; }
         public static void LoadScene(string sceneName)
@@ -41,14 +36,11 @@ namespace UnityEngine.SceneManagement
             if (Host.inFrame) Host.pendingScene = buildIndex;
             else DoLoad(buildIndex);
         }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(int buildIndex) { LoadScene(buildIndex); return new AsyncOperation(); }
 
         internal static void DoLoad(int buildIndex)
         {
             Host.UnloadScene();
             Host.activeScene = buildIndex;
-            Time.levelLoadTime = Time.time;
             if (sceneLoaded != null) sceneLoaded(GetActiveScene(), LoadSceneMode.Single);
         }
 

@@ -6,18 +6,15 @@ using System.Net.Http;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        public string url { get; private set; }
         public string text { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
-        public byte[] bytes { get { return text == null ? new byte[0] : System.Text.Encoding.UTF8.GetBytes(text); } }
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 using (HttpResponseMessage r = client.GetAsync(Map(url)).GetAwaiter().GetResult())
@@ -48,7 +45,5 @@ namespace UnityEngine
             }
             return b.Uri.ToString();
         }
-
-        public void Dispose() { }
     }
 }
