@@ -47,9 +47,8 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.scene = -1;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate(original, null, false); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object o = Instantiate(original, null, true);

@@ -25,7 +25,6 @@ namespace UnityEngine
             name = source.name; shader = source.shader;
             foreach (var p in source.props) props[p.Key] = p.Value;
         }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { set { SetTexture("_MainTex", value); } }
         public void SetColor(string n, Color c) { props[n] = c; }
         public Color GetColor(string n) { object v; return props.TryGetValue(n, out v) ? (Color)v : Color.white; }
