@@ -425,6 +425,7 @@ public class RaceTests
         Assert.Equal("试试氮气，它会让你快到不可思议", Lesson());
         Game.Click("GameTutorial/step9/step9Btn");
         Assert.Equal(1.25f, GameManager.currentCar.nos);
+        Assert.Equal(6, Game.Player.gameguide);
         Assert.Equal("赛车快要散架了，你必须赶快修理它", Lesson());
         GameManager.currentCar.curHp = 100;
         Game.Click("GameTutorial/step10/step10Btn");
