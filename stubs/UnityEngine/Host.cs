@@ -43,8 +43,8 @@ namespace UnityEngine
         public static GameObject Find(string path)
         {
             path = path.Trim('/');
-            List<GameObject> live = AllObjects().Where(Seen).ToList();
-            return live.FirstOrDefault(g => PathOf(g) == path) ?? live.FirstOrDefault(g => PathOf(g).EndsWith("/" + path));
+            List<GameObject> all = AllObjects().ToList();
+            return all.FirstOrDefault(g => PathOf(g) == path && Seen(g)) ?? all.FirstOrDefault(g => PathOf(g).EndsWith("/" + path) && Seen(g));
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace UnityEngine
             touchHandler(go, 0);
             Input.SetTouch(new Touch { phase = TouchPhase.Began });
             Frame();
-            int frames = Math.Max(1, (int)Math.Round(seconds / frameTime));
+            int frames = Frames(seconds);
             for (int i = 0; i < frames; i++)
             {
                 Input.SetTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = delta * (1f / frames) });
@@ -183,9 +183,12 @@ namespace UnityEngine
         /// <summary>Runs frames until the given simulated seconds have passed.</summary>
         public static void Run(float seconds)
         {
-            int frames = Math.Max(1, (int)Math.Round(seconds / frameTime));
+            int frames = Frames(seconds);
             for (int i = 0; i < frames && !quitRequested; i++) Frame();
         }
+
+        /// <summary>How many frames make up that many simulated seconds (at least one).</summary>
+        static int Frames(float seconds) { return Math.Max(1, (int)Math.Round(seconds / frameTime)); }
 
         /// <summary>Destroys every object and resets time, input and scenes (for a fresh start).</summary>
         public static void Reset()
