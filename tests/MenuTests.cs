@@ -442,6 +442,10 @@ public class MenuTests
         Assert.Equal(0, LocalDataService.GetDyMapInfoById(5).state);
         Assert.Equal(1, LocalDataService.GetDyMapInfoById(22).state);
         Assert.DoesNotContain("/lock [lock]", Game.Screen);
+        Game.Click("maprank/map20");
+        Game.Wait(1);
+        Assert.Equal("悉尼", Game.Text("MainMapUIPanel/bot/info/cityenname"));
+        Assert.Equal("淘汰赛", Game.Text("MainMapUIPanel/bot/info/type"));
         Game.Click("MainMapUIPanel/top/back");
         Assert.True(Game.Shown(Menu + "bottom/start"));
         Assert.False(Game.Shown("MainMapUIPanel/bot/start"));

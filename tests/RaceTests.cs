@@ -124,7 +124,9 @@ public class RaceTests
     {
         CarCtrl car = Race.Start(2, p => { p.nos = 2; p.magnet = 1; p.fix = 1; });
         Assert.Equal("2", Race.UI("bottom/operate/item2/num1"));
+        Assert.DoesNotContain("bottom/cds/cd", Game.Screen);
         Game.Click("MainGameUIPanel/bottom/operate/item2");
+        Assert.Contains("bottom/cds/cd3", Game.Screen);
         Assert.Equal(1, Game.Player.nos);
         Assert.Equal(1.25f, car.nos);
         Game.Wait(4);
@@ -146,6 +148,7 @@ public class RaceTests
         Assert.Equal(0, car.curPowerPoint);
         Game.Wait(3);
         Assert.All(Host.Find("MainGameUIPanel/bottom/cds").GetComponentsInChildren<Collider>(true), cd => Assert.False(cd.enabled));
+        Assert.DoesNotContain("bottom/cds/cd", Game.Screen);
     }
 
     [Fact]
@@ -199,6 +202,20 @@ public class RaceTests
         Assert.Equal("01:00.000", Race.UI("top/timelimitmode/targettime"));
         Race.Drive(80);
         Assert.Equal("比赛获胜", Game.Text("MainGameResultUIPanel/title1"));
+    }
+
+    [Fact]
+    public void R5_CirclingAtTheStartMakesNoLap()
+    {
+        CarCtrl car = Race.Start(2, p => Race.Own(p, 8));
+        Input.SetKey(KeyCode.D, true);
+        Game.Wait(0.53f);
+        Input.SetKey(KeyCode.D, false);
+        Input.SetKey(KeyCode.A, true);
+        Game.Wait(40);
+        Input.SetKey(KeyCode.A, false);
+        Assert.True(GameManager.isGaming);
+        Assert.False(Game.Shown("MainGameResultUIPanel/resume"));
     }
 
     [Fact]

@@ -141,7 +141,7 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = "";
-    float fill = 1;
+    [SerializeField] float fill = 1;
     public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 

@@ -61,7 +61,8 @@ namespace UnityEngine
         /// <summary>
         /// Active, not a sprite filled to 0, neither it nor a parent a widget or panel faded out
         /// (alpha 0), and, under the UI layer, placed within the screen from the top UI-layer
-        /// object (in a scroll view, by the view's place: the list scrolls).
+        /// object (in a scroll view, by its clipped region: the view's place moved by its panel's
+        /// clipOffset, so the list counts wherever it scrolls).
         /// </summary>
         static bool Seen(GameObject g)
         {
@@ -74,8 +75,15 @@ namespace UnityEngine
                 if (t.gameObject.layer == Physics.UILayer) ui = t;
             }
             if (ui == null) return true;
-            Vector3 p = ui.InverseTransformPoint((placed ?? g.transform).position);
+            Vector3 p = ui.InverseTransformPoint(placed == null ? g.transform.position : placed.TransformPoint(ClipOffset(placed.gameObject)));
             return Math.Abs(p.x) <= UnityEngine.Screen.width / 2f && Math.Abs(p.y) <= UnityEngine.Screen.height / 2f;
+        }
+
+        /// <summary>How far a scroll view's panel has moved its clipped region (its clipOffset).</summary>
+        static Vector2 ClipOffset(GameObject g)
+        {
+            Component panel = g.components.FirstOrDefault(c => c.GetType().Name == "UIPanel");
+            return panel == null ? Vector2.zero : (Vector2)panel.GetType().GetField("clipOffset").GetValue(panel);
         }
 
         static float Amount(Component c, string name)
