@@ -207,7 +207,7 @@ public class RaceTests
     [Fact]
     public void R5_CirclingAtTheStartMakesNoLap()
     {
-        CarCtrl car = Race.Start(2, p => Race.Own(p, 8));
+        Race.Start(2, p => Race.Own(p, 8));
         Input.SetKey(KeyCode.D, true);
         Game.Wait(0.53f);
         Input.SetKey(KeyCode.D, false);
