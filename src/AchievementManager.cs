@@ -38,7 +38,7 @@ public class AchievementManager : GameCtrlBase
         {
             foreach (Achievement a in completedAchievements)
             {
-                if(a.id <= 19)
+                if(a.id <= 21)
                 {
                     isLevel = true;
                     firstPanel = true;

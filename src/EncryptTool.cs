@@ -74,7 +74,8 @@ public static class EncryptTool{
 				CryptoStream _cryptostream = new CryptoStream(_memorystream, _cryptoserviceprovider.CreateDecryptor(EncryptKey, EncryptIV), CryptoStreamMode.Read);
 
 				StreamReader _streamreader = new StreamReader(_cryptostream,Encoding.UTF8);
-				string PlainText = _streamreader.ReadLine();
+				string PlainText = _streamreader.ReadToEnd();
+				PlainText = PlainText.Substring(0, PlainText.Length - Environment.NewLine.Length);
 				_streamreader.Close();
 				_cryptostream.Close();
 				_memorystream.Close();

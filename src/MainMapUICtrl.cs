@@ -128,27 +128,28 @@ public class MainMapUICtrl : GameCtrlBase {
 		this["btime"].Set(dymapInfo.btime.ToString());
 		stmapInfo = LocalDataService.GetStMapInfoById(levelId);
 		this["vitnum"].Set(stmapInfo.vitnum.ToString());
-		this["target"].Set(stmapInfo.target_cn);
+		bool cn = UIManager.instance.playerInfo.language.Equals("中文");
+		this["target"].Set(cn ? stmapInfo.target_cn : stmapInfo.target_en);
         this["cityenname"].Set(stmapInfo.cityname);
         switch (stmapInfo.type) {
         case "Chase":
-            this["type"].Set("追逐赛");
+            this["type"].Set(cn ? "追逐赛" : "Pursuit");
             break;
         case "Racing":
-            this["type"].Set("竞速赛");
+            this["type"].Set(cn ? "竞速赛" : "Racing");
             break;
         case "TimeLimit":
-            this["type"].Set("限时赛");
+            this["type"].Set(cn ? "限时赛" : "Time Trial");
             break;
         case "KnockOut":
-            this["type"].Set("淘汰赛");
+            this["type"].Set(cn ? "淘汰赛" : "KnockOut");
             break;
         }
         this["rewardmoney"].Set(stmapInfo.rewardmoney);
         this["rewarddiamond"].Set(5);
-        this["target1"].Set(stmapInfo.type.Equals("KnockOut") ? stmapInfo.target1_cn.ToString() : "通关时间:  " + stmapInfo.target1_cn.ToString());
-        this["target2"].Set(stmapInfo.type.Equals("KnockOut") ? stmapInfo.target2_cn.ToString() : "通关时间:  " + stmapInfo.target2_cn.ToString());
-        this["target3"].Set(stmapInfo.type.Equals("KnockOut") ? stmapInfo.target3_cn.ToString() : "通关时间:  " + stmapInfo.target3_cn.ToString());
+        this["target1"].Set((stmapInfo.type.Equals("KnockOut") ? "" : cn ? "通关时间:  " : "finsh time:  ") + (cn ? stmapInfo.target1_cn : stmapInfo.target1_en));
+        this["target2"].Set((stmapInfo.type.Equals("KnockOut") ? "" : cn ? "通关时间:  " : "finsh time:  ") + (cn ? stmapInfo.target2_cn : stmapInfo.target2_en));
+        this["target3"].Set((stmapInfo.type.Equals("KnockOut") ? "" : cn ? "通关时间:  " : "finsh time:  ") + (cn ? stmapInfo.target3_cn : stmapInfo.target3_en));
         this["btime"].Set(dymapInfo.btime);
 	}
     public void SelectLevelAnim()

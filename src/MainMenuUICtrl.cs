@@ -396,7 +396,7 @@ public class MainMenuUICtrl : GameCtrlBase
     {
         if (dyCar != null)
         {
-            this["cselectframe"].target.transform.localPosition = this[index.ToString()].target.transform.localPosition;
+            this["cselectframe"].target.transform.localPosition = this[dyCar.color.ToString()].target.transform.localPosition;
             Tools.ChangeCarHighModelColor1(car, dyCar, colors, dyCar.color);
         }
         else
@@ -452,15 +452,14 @@ public class MainMenuUICtrl : GameCtrlBase
             else if (sci.quality == "B") index = 2;
             else if (sci.quality == "C") index = 3;
 
-            if (dci.star < 4) star = 0;
-            else if (dci.star < 7) star = 1;
-            else if (dci.star < 9) star = 2;
-            else star = 3;
-
             //折算过程
             for (int i = dci.star; i < 9; i++)
             {
                 dci.star++;
+                if (dci.star < 4) star = 0;
+                else if (dci.star < 7) star = 1;
+                else if (dci.star < 9) star = 2;
+                else star = 3;
                 dci.speed += Mathf.CeilToInt(data[index][0][star]);
                 dci.hp += Mathf.CeilToInt(data[index][1][star]);
                 dci.mana += Mathf.CeilToInt(data[index][2][star]);
@@ -501,10 +500,10 @@ public class MainMenuUICtrl : GameCtrlBase
             UpdateUIFortuneInfo();
             LocalDataService.UpdatePlayerInfo(UIManager.instance.playerInfo);
             //购买紀錄
+            AchievementManager.UpdateAchievementState(29, (int)car.money);
+            AchievementManager.UpdateAchievementState(30, (int)car.money);
             if (!AchievementBox.isShow)
             {
-                AchievementManager.UpdateAchievementState(29, (int)car.money);
-                AchievementManager.UpdateAchievementState(30, (int)car.money);
                 AchievementManager.OpenAchievementBox();
             }
         }
@@ -527,9 +526,9 @@ public class MainMenuUICtrl : GameCtrlBase
             UpdateUIFortuneInfo();
             LocalDataService.UpdatePlayerInfo(UIManager.instance.playerInfo);
             //钻石消费记录
+            AchievementManager.UpdateAchievementState(35, (int)car.money);
             if (!AchievementBox.isShow)
             {
-                AchievementManager.UpdateAchievementState(35, (int)car.money);
                 AchievementManager.OpenAchievementBox();
             }
         }

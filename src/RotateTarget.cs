@@ -32,7 +32,7 @@ public class RotateTarget : MonoBehaviour {
 				Time.deltaTime, 0.5f * Time.deltaTime);
 			currentYSpeed = Mathf.Lerp (currentYSpeed, -rotSpeed * 0.5f * Input.GetTouch (0).deltaPosition.y/
 				Time.deltaTime, 0.5f * Time.deltaTime);
-			if (transform.localEulerAngles.x <= yMinLimit && Input.GetTouch(0).deltaPosition.x >= 0) {
+			if (transform.localEulerAngles.x <= yMinLimit && Input.GetTouch(0).deltaPosition.y >= 0) {
 				currentYSpeed = 0;
 			} else if (transform.localEulerAngles.x >= yMaxLimit) {
 				if(Input.GetTouch(0).deltaPosition.y <= 0){

@@ -311,6 +311,7 @@ public class Tools : MonoBehaviour
 				if(mat.name.Contains(result[i][0]))
 				{
 					float[] arrColor = ParseStringToColorRGB(result[i][1]);
+					if(arrColor == null) continue;
 					mat.SetColor("_MainColor",new Color(arrColor[0],arrColor[1],arrColor[2]));				
 				}
 			}
@@ -361,6 +362,7 @@ public class Tools : MonoBehaviour
 					if(mat.name.Contains(result[i][0]))
 					{
 						float[] arrColor = ParseStringToColorRGB(result[i][1]);
+						if(arrColor == null) continue;
 						Color curColor = mat.GetColor("_MainColor");
 						Color tarColor = new Color(arrColor[0],arrColor[1],arrColor[2]);
 						mat.SetColor("_MainColor",new Color(curColor.r + (tarColor.r - curColor.r)*speed*count,
@@ -379,6 +381,7 @@ public class Tools : MonoBehaviour
 				if(mat.name.Contains(result[i][0]))
 				{
 					float[] arrColor = ParseStringToColorRGB(result[i][1]);
+					if(arrColor == null) continue;
 					mat.SetColor("_MainColor",new Color(arrColor[0],arrColor[1],arrColor[2]));				
 				}
 			}
@@ -418,6 +421,7 @@ public class Tools : MonoBehaviour
 				if(mat.name.Contains(result[i][0]))
 				{
 					float[] arrColor = ParseStringToColorRGB(result[i][1]);
+					if(arrColor == null) continue;
 					mat.SetColor("_MainColor",new Color(arrColor[0],arrColor[1],arrColor[2]));				
 				}
 			}

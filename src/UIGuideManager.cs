@@ -54,7 +54,9 @@ public class UIGuideManager : GameCtrlBase {
     /// array, so both must refer to the same objects. onClick is cleared after its first use.
     /// </summary>
     public void ClickOpenNext() {
-        onClick();
+        if (onClick != null) {
+            onClick();
+        }
         onClick = null;
         this["step" + index].target.gameObject.SetActive(false);
         index += 1;

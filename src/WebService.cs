@@ -45,7 +45,12 @@ public class WebService : MonoBehaviour
 			Destroy(networkMask);
 			yield break;
 		}
-		if(string.IsNullOrEmpty(www.text))
+		// Expects a JSON object whose dataList array holds an object with an id field first; that
+		// id becomes playerInfo.userid. Empty text or any other answer is shown as a network error.
+		Dictionary<string,object> dic1 = Json.Deserialize(www.text) as Dictionary<string,object>;
+		List<object> list = (dic1 != null && dic1.ContainsKey("dataList")) ? dic1["dataList"] as List<object> : null;
+		Dictionary<string,object> dic2 = (list != null && list.Count > 0) ? list[0] as Dictionary<string,object> : null;
+		if(string.IsNullOrEmpty(www.text) || dic2 == null)
 		{
 			if(UIManager.instance.playerInfo.language.Equals("中文"))
 				MessageBoxCtrl.ShowUp("网络异常，请稍后再试！",null);
@@ -55,12 +60,6 @@ public class WebService : MonoBehaviour
 			yield break;
 		}
 		Debug.Log(www.text);
-		// Expects a JSON object whose dataList array holds an object with an id field first; that
-		// id becomes playerInfo.userid.
-		Dictionary<string,object> dic1 = Json.Deserialize(www.text) as Dictionary<string,object>;
-		List<object> list = dic1["dataList"] as List<object>;
-		
-		Dictionary<string,object> dic2 = list[0] as Dictionary<string,object>;
 		UIManager.instance.playerInfo.userid = dic2["id"].ToString();
 		LocalDataService.UpdatePlayerInfo(UIManager.instance.playerInfo);
 		

@@ -17,12 +17,14 @@ public class ComponentTests
     public void P1_CarRepaintInstantEasedAndLowModelAndTheShaderSwap()
     {
         Game.Fresh();
-        string[] colors = { "cheshen-255,0,0\nboli-40,40,40", "cheshen-0,0,255\nboli-40,40,40" };
+        string[] colors = { "cheshen-255,0,0\nboli-40,40,40", "cheshen-0,0,255\nboli-40,40,40", "cheshen-null" };
         GameObject car = ShowroomCar();
         DyCarInfo owned = LocalDataService.GetDyCarInfoByStId(1);
         Tools.ChangeCarHighModelColor1(car, owned, colors, 1);
         Assert.Equal(new Color(0, 0, 1), Body(car).GetColor("_MainColor"));
         Assert.Equal(1, LocalDataService.GetDyCarInfoByStId(1).color);
+        Tools.ChangeCarHighModelColor1(car, null, colors, 2);
+        Assert.Equal(new Color(0, 0, 1), Body(car).GetColor("_MainColor"));
         Tools.ChangeCarLowModelColor(car, null, colors, 0);
         Assert.Equal(new Color(1, 0, 0), Body(car).GetColor("_MainColor"));
         Assert.Equal(1, LocalDataService.GetDyCarInfoByStId(1).color);

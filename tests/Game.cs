@@ -36,12 +36,18 @@ static class Game
         return values;
     }
 
-    static void StartServer()
+    public static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        return port;
+    }
+
+    static void StartServer()
+    {
+        int port = FreePort();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", port.ToString());
         Environment.SetEnvironmentVariable("GAME_SERVER_DATA", Path.Combine(Path.GetTempPath(), "racegame-tests", "server-" + port + ".json"));
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "gameapi.example=127.0.0.1:" + port);

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +34,23 @@ public class MenuTests
         {
             Game.Start();
             Assert.False(string.IsNullOrEmpty(Game.Text("MessageBox/text")));
+            Assert.Equal("", Game.Player.userid);
+            Assert.False(Game.Shown("NetworkRequestMask"));
+            // a server that answers a failure object without a dataList
+            int port = Game.FreePort();
+            var failing = new HttpListener();
+            failing.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            failing.Start();
+            failing.GetContextAsync().ContinueWith(t =>
+            {
+                byte[] body = Encoding.UTF8.GetBytes("{\"code\":\"1\",\"msg\":\"failed\"}");
+                t.Result.Response.OutputStream.Write(body, 0, body.Length);
+                t.Result.Response.Close();
+            });
+            Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "gameapi.example=127.0.0.1:" + port);
+            Game.Start();
+            failing.Close();
+            Assert.Equal("网络异常，请稍后再试！", Game.Text("MessageBox/text"));
             Assert.Equal("", Game.Player.userid);
             Assert.False(Game.Shown("NetworkRequestMask"));
         }
@@ -114,6 +133,7 @@ public class MenuTests
         Assert.Equal("2", Game.Text(Menu + "middle/hascarnum"));
         Assert.False(Game.Shown(Menu + "middle/lock"));
         Assert.True(LocalDataService.GetAllAchievements()[21].iscomplete);
+        Assert.True(LocalDataService.GetAllAchievements()[28].iscomplete);
         StFightPointRank mine = LocalDataService.GetMyStFightPointRank(Game.Player.teamname_cn);
         Assert.Equal(12640, mine.fightpoint);
         Assert.True(mine.id <= 50);
@@ -130,6 +150,17 @@ public class MenuTests
         StFightPointRank[] ranks = LocalDataService.GetAllStFightPointRanks();
         Assert.True(ranks.Single(r => r.name == Game.Player.teamname_cn).id < first);
         Assert.Equal(50, ranks.Select(r => r.name).Distinct().Count());
+    }
+
+    [Fact]
+    public void M04_ADiamondBuyCountsTowardsTheSpendingAchievement()
+    {
+        Game.Menu(p => { p.uiguide = 6; p.diamond = 800; });
+        Game.Click(Menu + "middle/left");
+        Game.Click(Menu + "middle/left");
+        Game.Click(Menu + "bottom/btngrid/btn_buycar");
+        Assert.Equal(600, Game.Player.diamond);
+        Assert.Equal(400, LocalDataService.GetAllAchievements()[34].num);
     }
 
     [Fact]
@@ -161,7 +192,8 @@ public class MenuTests
         Assert.Equal(300, Game.Player.diamond);
         Assert.True(LocalDataService.GetAllAchievements()[35].iscomplete);
         Game.Click(Menu + "bottom/btngrid/btn_compose");
-        Assert.Equal(9, LocalDataService.GetDyCarInfoByStId(1).star);
+        car = LocalDataService.GetDyCarInfoByStId(1);
+        Assert.Equal(new[] { 9, 222, 540, 245 }, new[] { car.star, car.speed, car.hp, car.mana });
         Assert.Equal(0, Game.Player.diamond);
         Assert.False(Game.Shown(Menu + "bottom/btngrid/btn_plus"));
     }
@@ -449,6 +481,15 @@ public class MenuTests
         Game.Click("MainMapUIPanel/top/back");
         Assert.True(Game.Shown(Menu + "bottom/start"));
         Assert.False(Game.Shown("MainMapUIPanel/bot/start"));
+    }
+
+    [Fact]
+    public void M16_TheFirstDetailsFollowTheLanguage()
+    {
+        OpenMap(p => { p.uiguide = 6; p.language = "English"; });
+        Assert.Equal("Finish in the top 3", Game.Text("MainMapUIPanel/bot/info/target"));
+        Assert.Equal("Racing", Game.Text("MainMapUIPanel/bot/info/type"));
+        Assert.Equal("finsh time:  00:40", Game.Text("MainMapUIPanel/bot/info/target2"));
     }
 
     [Fact]

@@ -46,6 +46,7 @@ public class EncryptToolTests
         string cipher = EncryptTool.Encrypt("hello 世界");
         Assert.Matches("^[0-9A-F]+$", cipher);
         Assert.Equal("hello 世界", EncryptTool.Decrypt(cipher));
+        Assert.Equal("line 1\nline 2\n", EncryptTool.Decrypt(EncryptTool.Encrypt("line 1\nline 2\n")));
         Assert.Equal("5d41402abc4b2a76b9719d911017c592", EncryptTool.Md5Encrypt("hello"));
     }
 }
