@@ -195,10 +195,8 @@ public class CarNPCCtrl : CarBase {
         if (other.tag.Equals("Car") && !other.GetComponent<CarCtrl>().isInvincible && !isDead && !isTouched) {
             isTouched = true;
 
-            // The shake is turned on before `CarKnockDown` picks a strength. For a truck on map 1
-            // the strength is left unchanged, so the shake runs at whatever `shake` currently
-            // holds.
-            CarCamera.instance.shakeSwitch = true;
+            // `CarKnockDown` turns the shake on at the vehicle type's strength; a truck on map 1
+            // gives none.
             GameAudioManager.PlayAudio("game_crash_strike");
             CarKnockDown();
 

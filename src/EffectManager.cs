@@ -210,11 +210,12 @@ public class EffectManager : GameCtrlBase {
         Destroy(driftBgm);
         driftBgm = null;
         DestroyDriftAudioEffect();
+        GameObject trail = drift;
         if (drift != null) {
             drift.transform.parent = GameManager.instance["carroot"].target.transform;
         }
         yield return new WaitForSeconds(2f);
-        Destroy(drift);
+        Destroy(trail);
     }
 
     public static void DestroyDriftAudioEffect() {

@@ -92,8 +92,8 @@ public class EnemyInfoCtrl : GameCtrlBase {
             }
             else
             {
-                // Ordinary rivals rate from 2000 below the player to 499 above.
-                this["fightPoint"].Set(Random.Range(MainMenuUICtrl.tcombatnum - 2000, MainMenuUICtrl.tcombatnum + 500));
+                // Ordinary rivals rate from 2000 below the player (not below 0) to 499 above.
+                this["fightPoint"].Set(Random.Range(Mathf.Max(0, MainMenuUICtrl.tcombatnum - 2000), MainMenuUICtrl.tcombatnum + 500));
                 this["head"].Set("peijue_" + roleId);
                 this["roleName"].Set("小喽啰");
                 // Level 1 gives LV.01 or LV.02, levels 2 and 3 give one below to one above, and

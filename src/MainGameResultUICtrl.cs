@@ -27,10 +27,13 @@ public class MainGameResultUICtrl : GameCtrlBase
         instance = this;
         count = 0;
         InitData();
-        settlementData.playerinfo.money += 200;  //过关奖励
-        settlementData.playerinfo.diamond += 20;  //过关奖励
-        LocalDataService.UpdatePlayerInfo(settlementData.playerinfo);
-        MessageBoxCtrl.ShowUp("过关额外奖励200金币20钻石!", "领取", null);
+        if (RaceManager.target)
+        {
+            settlementData.playerinfo.money += 200;  //过关奖励
+            settlementData.playerinfo.diamond += 20;  //过关奖励
+            LocalDataService.UpdatePlayerInfo(settlementData.playerinfo);
+            MessageBoxCtrl.ShowUp("过关额外奖励200金币20钻石!", "领取", null);
+        }
         StartCoroutine(UIProcess());
         MainGameUICtrl.instance.Close();
         using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -221,11 +224,11 @@ public class MainGameResultUICtrl : GameCtrlBase
                 AchievementManager.UpdateAchievementState(28, 1);
             }
         }
-        if (settlementData.dyMapInfo.btime.Equals("00:00.000"))
+        if (RaceManager.target && settlementData.dyMapInfo.btime.Equals("00:00.000"))  //只记录获胜的用时
         {
             settlementData.dyMapInfo.btime = Tools.ParseTimeToString(settlementData.time);
         }
-        else
+        else if (RaceManager.target)
         {
             settlementData.dyMapInfo.btime = settlementData.time < Tools.ParseStringToTime(settlementData.dyMapInfo.btime) ? Tools.ParseTimeToString(settlementData.time) : settlementData.dyMapInfo.btime;
         }

@@ -62,7 +62,7 @@ public class MainGameUICtrl : GameCtrlBase
     {
         ShowGameTime();
 
-		if (GameManager.stMapInfo.id != 1 && !GameManager.isGaming && Input.GetKeyDown(KeyCode.Escape))
+		if (GameManager.stMapInfo.id != 1 && GameManager.isGaming && Input.GetKeyDown(KeyCode.Escape))
         {
 			if (isPause == false)
 				Pause ();

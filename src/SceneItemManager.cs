@@ -14,12 +14,12 @@ public class SceneItemManager : GameCtrlBase
     {
         instance = this;
 
-        coinNum = 0;
         adsorbDistance = 2f;
 
         switch (this.name)
         {
             case ("Coins"):
+                coinNum = 0;
                 InitSceneCoins();
                 break;
             case ("SpeedUpZones"):

@@ -59,6 +59,7 @@ public class ComponentTests
     {
         Race.Start(2);
         Assert.Equal(10, Host.Find("Play/Coins").GetComponentsInChildren<SceneItemCtrl>().Length);
+        Assert.Equal(10, SceneItemManager.coinNum);
         Assert.Equal(2, Host.Find("Play/YouTongs").GetComponentsInChildren<SceneItemCtrl>().Length);
         Assert.True(Host.Find("Play/Targets").GetComponentsInChildren<SceneItemCtrl>().Length >= 30);
         Assert.Equal(2, Host.Find("Play/Npcs").GetComponentsInChildren<CarNPCCtrl>().Length);

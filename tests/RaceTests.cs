@@ -115,6 +115,10 @@ public class RaceTests
         Assert.False(car.isTurningRight);
         Host.Hold(Host.Find("MainGameUIPanel/bottom/operate/left"), 6);
         Assert.Equal(1, car.curPowerPoint);
+        // a new drift within 2 s of the last one's end keeps its trail
+        Game.Wait(0.4f);
+        Host.Hold(Host.Find("MainGameUIPanel/bottom/operate/left"), 2);
+        Assert.True(car.isDrift && EffectManager.drift != null);
         Assert.True(Game.Shown("MainGameUIPanel/bottom/energy/point0/on"));
         Assert.True(car.currentWPIndex >= 2);
     }
@@ -290,6 +294,12 @@ public class RaceTests
         Assert.Equal("上海", Game.Text("PauseUICtrl/levelpos"));
         Game.Click("PauseUICtrl/resume");
         Assert.Equal(1, Time.timeScale);
+        Input.SetKey(KeyCode.Escape, true);
+        Game.Wait(0.1f);
+        Input.SetKey(KeyCode.Escape, false);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Game.Shown("PauseUICtrl/resume"));
+        Game.Click("PauseUICtrl/resume");
         Game.Click("MainGameUIPanel/top/pause");
         Game.Click("PauseUICtrl/back");
         Game.Wait(1);
@@ -343,6 +353,11 @@ public class RaceTests
         Game.Wait(0.5f);
         Assert.True(Game.Shown("MainGameUIPanel/failedpanel/failed_hp"));
         Assert.Equal(200, Game.Player.diamond);
+        Game.Wait(5);
+        Assert.Equal("比赛失败", Game.Text("MainGameResultUIPanel/title1"));
+        Assert.False(Game.Shown("MessageBox/text"));
+        Assert.Equal(200, Game.Player.diamond);
+        Assert.Equal("00:00.000", LocalDataService.GetDyMapInfoById(2).btime);
         Wreck(p => p.diamond = -190);
         Assert.False(Game.Shown("MessageBox/text"));
         Assert.True(Game.Shown("MainGameUIPanel/failedpanel/failed_hp"));
