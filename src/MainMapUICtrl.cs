@@ -147,9 +147,10 @@ public class MainMapUICtrl : GameCtrlBase {
         }
         this["rewardmoney"].Set(stmapInfo.rewardmoney);
         this["rewarddiamond"].Set(5);
-        this["target1"].Set((stmapInfo.type.Equals("KnockOut") ? "" : cn ? "通关时间:  " : "finsh time:  ") + (cn ? stmapInfo.target1_cn : stmapInfo.target1_en));
-        this["target2"].Set((stmapInfo.type.Equals("KnockOut") ? "" : cn ? "通关时间:  " : "finsh time:  ") + (cn ? stmapInfo.target2_cn : stmapInfo.target2_en));
-        this["target3"].Set((stmapInfo.type.Equals("KnockOut") ? "" : cn ? "通关时间:  " : "finsh time:  ") + (cn ? stmapInfo.target3_cn : stmapInfo.target3_en));
+        string timeLabel = stmapInfo.type.Equals("KnockOut") ? "" : cn ? "通关时间:  " : "finsh time:  ";
+        this["target1"].Set(timeLabel + (cn ? stmapInfo.target1_cn : stmapInfo.target1_en));
+        this["target2"].Set(timeLabel + (cn ? stmapInfo.target2_cn : stmapInfo.target2_en));
+        this["target3"].Set(timeLabel + (cn ? stmapInfo.target3_cn : stmapInfo.target3_en));
         this["btime"].Set(dymapInfo.btime);
 	}
     public void SelectLevelAnim()
