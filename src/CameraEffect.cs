@@ -19,7 +19,7 @@ public class CameraEffect : MonoBehaviour
     {
         if (GameManager.isGaming)
         {
-            imageEffect.SampleStrength = 1 + (GameManager.currentCar.maxSpeed / 300f) * ((float)GameManager.currentCar.tempSpeed / GameManager.currentCar.maxSpeed);
+            imageEffect.SampleStrength = 1 + (GameManager.currentCar.maxSpeed / 300f) * (GameManager.currentCar.tempSpeed / GameManager.currentCar.maxSpeed);
         }
     }
 }

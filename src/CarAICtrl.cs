@@ -43,7 +43,7 @@ public class CarAICtrl : CarBase
 		this.aiType = CarBase.AIType.Normal;
 		this.index = GameManager.carAIs.IndexOf(this);
 		float spacing = (GameManager.stMapInfo.st_id != 9) ? 1.5f : 0.1f;
-		this.xOffset = (float)((this.index % 2 == 0) ? this.index : (-this.index)) * spacing;
+		this.xOffset = ((this.index % 2 == 0) ? this.index : (-this.index)) * spacing;
 		base.transform.localPosition = SpawnPointManager.instance.spawnPoints[this.index + 1].position;
 		base.transform.localEulerAngles = SpawnPointManager.instance.spawnPoints[this.index + 1].eulerAngles;
 		base.SetUpCar(true, this.isBoss, this.isSpEnemy, false, this.stCarInfo, this.aiType);
@@ -201,7 +201,7 @@ public class CarAICtrl : CarBase
 		this.tempVector = Camera.main.WorldToScreenPoint(base.transform.localPosition);
 		if (this.tempVector.z >= 0f)
 		{
-			GameManager.aiInfos[this.index].transform.localPosition = new Vector3(this.tempVector.x - (float)(Screen.width / 2), this.tempVector.y - (float)(Screen.height / 2), this.tempVector.z);
+			GameManager.aiInfos[this.index].transform.localPosition = new Vector3(this.tempVector.x - Screen.width / 2, this.tempVector.y - Screen.height / 2, this.tempVector.z);
 			if (this.currentWPIndex - GameManager.currentCar.currentWPIndex >= 5 || GameManager.currentCar.currentWPIndex - this.currentWPIndex >= 5)
 			{
 				NGUITools.SetActive(GameManager.aiInfos[this.index], false);
@@ -239,7 +239,7 @@ public class CarAICtrl : CarBase
 
 	private void UpdateSmart()
 	{
-		if ((float)this.tempSpeed >= 10f)
+		if (this.tempSpeed >= 10f)
 		{
 			this.curRigidbody.AddForce(Vector3.down * (this.smart / 4f) * this.curRigidbody.mass);
 		}
@@ -304,14 +304,14 @@ public class CarAICtrl : CarBase
 			}
 			if (!GameManager.currentCar.isShield)
 			{
-				GameManager.currentCar.curHp -= (int)((float)damage[0] * GameManager.currentCar.damagePassiveBonus);
+				GameManager.currentCar.curHp -= (int)(damage[0] * GameManager.currentCar.damagePassiveBonus);
 			}
 			this.curHp = ((this.curHp >= 0) ? this.curHp : 0);
 			GameManager.currentCar.curHp = ((GameManager.currentCar.curHp >= 0) ? GameManager.currentCar.curHp : 0);
 			GameManager.currentCar.OnHPChange();
 			base.StartCoroutine(MainGameUICtrl.instance.ShowHpLosingAnim());
 			MainGameUICtrl.instance.ShowGameHp(GameManager.currentCar.curHp);
-			MainGameUICtrl.instance.ShowGameEnergybar((float)(curHp - GameManager.currentCar.curHp) * 0.5f * GameManager.currentCar.energyPassiveBonus / 60f);
+			MainGameUICtrl.instance.ShowGameEnergybar((curHp - GameManager.currentCar.curHp) * 0.5f * GameManager.currentCar.energyPassiveBonus / 60f);
 			if (GameManager.currentCar.curHp <= 0)
 			{
 				base.StartCoroutine(GameManager.currentCar.CarDestroy());
@@ -348,8 +348,8 @@ public class CarAICtrl : CarBase
 			speedFactor = 1.2f;
 			damageRate = 0.1f;
 		}
-		result[0] = (int)((float)car2.power * damageRate);
-		result[1] = (int)(1.5f * (float)car1.power - 0.3f * ((float)car2.power - (float)car1.power) * speedFactor);
+		result[0] = (int)(car2.power * damageRate);
+		result[1] = (int)(1.5f * car1.power - 0.3f * (car2.power - car1.power) * speedFactor);
 		return result;
 	}
 
@@ -367,7 +367,6 @@ public class CarAICtrl : CarBase
 		this.steer = 0f;
 		base.GetComponent<Rigidbody>().drag = 0f;
 		this.curHp = this.maxHp;
-		yield break;
 	}
 
 	private IEnumerator RebornSpeedUp()
@@ -375,7 +374,6 @@ public class CarAICtrl : CarBase
 		this.nos = 1.5f;
 		yield return new WaitForSeconds(3f);
 		this.nos = 1f;
-		yield break;
 	}
 
 	private void UpdateAICarSpeed()
@@ -490,7 +488,6 @@ public class CarAICtrl : CarBase
 		{
 			yield return new WaitForSeconds(5f);
 		}
-		yield break;
 	}
 
 	public void RecoverRigidState()
@@ -509,9 +506,9 @@ public class CarAICtrl : CarBase
 		GameManager.cars.Remove(this);
 		if (this.tic != null)
 		{
-			global::UnityEngine.Object.Destroy(this.tic.gameObject);
+			Destroy(this.tic.gameObject);
 		}
-		global::UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(base.gameObject);
 	}
 	private Transform wayPoint;
     private Transform[] wayPointArray;

@@ -205,7 +205,7 @@ public class CarCtrl : CarBase {
         if (runningBgm != null) {
             // Engine pitch runs from 0.5 at rest to about 1.3 at maxSpeed. Example: half of
             // maxSpeed gives 0.9.
-            runningBgm.pitch = 0.5f + 0.79999995f * (((float)tempSpeed) / ((float)maxSpeed));
+            runningBgm.pitch = 0.5f + (1.3f - 0.5f) * (tempSpeed / maxSpeed);
         }
     }
 
@@ -378,19 +378,19 @@ public class CarCtrl : CarBase {
     //玩家血量变化
     public void OnHPChange() {
         if (GameManager.isGaming) {
-            hpRate = ((float)curHp) / ((float)maxHp);
+            hpRate = (float)curHp / maxHp;
 
             if (hpRate > 0.7f) {
-                NGUITools.SetActive((GameObject)MainGameUICtrl.instance["hpwarning"].target.gameObject, false);
+                NGUITools.SetActive(MainGameUICtrl.instance["hpwarning"].target.gameObject, false);
             } else if (hpRate <= 0.7f && hpRate >= 0.2f) {
-                NGUITools.SetActive((GameObject)MainGameUICtrl.instance["hpwarning"].target.gameObject, true);
+                NGUITools.SetActive(MainGameUICtrl.instance["hpwarning"].target.gameObject, true);
                 // Alpha rises as HP falls. Example: hpRate 0.45 gives from ≈ 0.637 (162.5/255) and
                 // to ≈ 0.441. At exactly 0.2 this gives 1 and ≈ 0.804, which matches the constants
                 // below, so the warning changes smoothly.
                 MainGameUICtrl.instance["hpwarning"].target.GetComponent<TweenAlpha>().from = (70f + 185f * (0.7f - hpRate) / 0.5f) / 255;
                 MainGameUICtrl.instance["hpwarning"].target.GetComponent<TweenAlpha>().to = (20f + 185f * (0.7f - hpRate) / 0.5f) / 255;
             } else {
-                NGUITools.SetActive((GameObject)MainGameUICtrl.instance["hpwarning"].target.gameObject, true);
+                NGUITools.SetActive(MainGameUICtrl.instance["hpwarning"].target.gameObject, true);
                 MainGameUICtrl.instance["hpwarning"].target.GetComponent<TweenAlpha>().from = 1f;
                 MainGameUICtrl.instance["hpwarning"].target.GetComponent<TweenAlpha>().to = 0.804f;
             }

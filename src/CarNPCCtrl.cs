@@ -133,7 +133,7 @@ public class CarNPCCtrl : CarBase {
         // Throttle rises 1/60 per frame while at or below 0.4, reaching about 0.417 after 25
         // frames. The ramp is counted in frames, so it depends on frame rate.
         if(throttle <= 0.4f) {
-            throttle += 0.0166666680f;
+            throttle += 1f / 60;
         }
 
         //接近未经过的左转点
@@ -145,7 +145,7 @@ public class CarNPCCtrl : CarBase {
                     steer = 0;
                 }
 
-                steer -= 0.0166666680f;
+                steer -= 1f / 60;
             }
 		//接近未经过的右转点
         } else if (canSteer && relativeWPPosition.x > 0) {
@@ -156,7 +156,7 @@ public class CarNPCCtrl : CarBase {
                     steer = 0;
                 }
 
-                steer += 0.0166666680f;
+                steer += 1f / 60;
             }
         } else {
             // A lerp factor of 1 sets `steer` straight to 0 when the point is dead ahead.
@@ -249,7 +249,6 @@ public class CarNPCCtrl : CarBase {
             CarDead();
             yield return new WaitForSeconds(6f);
             Destroy(gameObject);
-            yield break;
         }
     }
 

@@ -80,7 +80,7 @@ public class EffectManager : GameCtrlBase {
         Texture2D tex = Resources.Load<Texture2D>("Effects/cardeadglass");
         // 颜色
         Color colbang0 = new Color(1f, 1f, 1f);
-        Color colbang1 = new Color(0.78431374f, 0.78431374f, 0.78431374f);
+        Color colbang1 = new Color(200f / 255f, 200f / 255f, 200f / 255f);
         // 玻璃碎透明材质
         Shader carGlassSada = Shader.Find("Transparent/Diffuse");
 

@@ -333,7 +333,7 @@ public class MainGameUICtrl : GameCtrlBase
 		isHpLosing = true;
 		this ["hpbar"].target.gameObject.SetActive (true);
 		this ["hpbar"].target.transform.localPosition = GameManager.stCarInfo.id == 4 || GameManager.stCarInfo.id == 5 ? Vector3.up * 30f : Vector3.zero;
-		this ["hpbarfg"].Set ((float)GameManager.currentCar.curHp / (float)GameManager.currentCar.maxHp * 190f);
+		this ["hpbarfg"].Set ((float)GameManager.currentCar.curHp / GameManager.currentCar.maxHp * 190f);
 		HpLoseLabel.OpenHpLoseLabel (parent, damage);
 		yield return new WaitForSeconds (1f);
 		this ["hpbar"].target.gameObject.SetActive (false);

@@ -242,7 +242,7 @@ public class SceneItemCtrl : MonoBehaviour
                 GameManager.currentCar.OnHPChange();
                 StartCoroutine(MainGameUICtrl.instance.ShowHpLosingAnim());
                 MainGameUICtrl.instance.ShowGameHp(GameManager.currentCar.curHp);
-                MainGameUICtrl.instance.ShowGameEnergybar((float)(oldHp - GameManager.currentCar.curHp) * 0.5f *
+                MainGameUICtrl.instance.ShowGameEnergybar((oldHp - GameManager.currentCar.curHp) * 0.5f *
                     GameManager.currentCar.energyPassiveBonus / 60f);
 
             }

@@ -14,7 +14,7 @@ public class ScreenAdapt : MonoBehaviour {
 
 
 	private void ScreenInfo(){
-		float screenRatio = (float)(Screen.width) / (float)(Screen.height);
+		float screenRatio = (float)Screen.width / Screen.height;
 		Debug.Log (screenRatio);
 		if (screenRatio >= ((4.0f/3.0f) - rateOffset) && screenRatio <= ((4.0f/3.0f) + rateOffset))
 			screenRate = ScreenRate.four_three;

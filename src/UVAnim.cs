@@ -22,7 +22,7 @@ public class UVAnim : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{		
-		float speedValue = (float)Mathf.Floor(Time.time * scrollSpeed);
+		float speedValue = Mathf.Floor(Time.time * scrollSpeed);
 		offsetX = speedValue / countX;
 		offsetY = -((speedValue - speedValue % countX) / countY / countX);
 		
