@@ -45,37 +45,37 @@ public class GameTutorialManager : GameCtrlBase {
         switch (GameManager.playerInfo.gameguide)
         {
             case 0:
-                ShowStep1();
+                ShowLeftTurnStep();
                 break;
             case 1:
-                ShowStep2();
+                ShowRightTurnStep();
                 break;
             case 2:
                 ShowSkillStep();
                 break;
             case 3:
-                ShowStep3();
+                ShowMagnetStep();
                 break;
             case 4:
-                StartCoroutine(ShowStep4());
+                StartCoroutine(ShowCoinStep());
                 break;
             case 5:
-                ShowStep5();
+                ShowNitroStep();
                 break;
             case 6:
-                ShowStep6();
+                ShowRepairStep();
                 break;
         }
         // The counter is advanced and saved when a step is shown, not when its button is pressed,
         // so a chained ShowTutorial call reads the next value; for example, after step 0 the
-        // counter is 1, and Step1's call shows the right-turn step.
+        // counter is 1, and LeftTurnStep's call shows the right-turn step.
         GameManager.playerInfo.gameguide++;
         GameManager.playerInfo.isFirstGame = GameManager.playerInfo.gameguide < 7;
         LocalDataService.UpdatePlayerInfo(GameManager.playerInfo);
     }
 
 
-    private void ShowStep1()
+    private void ShowLeftTurnStep()
     {
         GameAudioManager.PlayAudio("gametutorial1");
         this["common"].target.gameObject.SetActive(true);
@@ -85,11 +85,11 @@ public class GameTutorialManager : GameCtrlBase {
         this["text"].Set("点击左侧屏幕车辆会向左移动");
         this["step1Btn"].target.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
         {
-            StartCoroutine(Step1());
+            StartCoroutine(LeftTurnStep());
         }));
     }
 
-    IEnumerator Step1()
+    IEnumerator LeftTurnStep()
     {
         MainGameUICtrl.instance.TurnLeft();
         Time.timeScale = 1;
@@ -107,7 +107,7 @@ public class GameTutorialManager : GameCtrlBase {
     }
 
 
-    private void ShowStep2()
+    private void ShowRightTurnStep()
     {
         GameAudioManager.PlayAudio("gametutorial2");
         this["common"].target.gameObject.SetActive(true);
@@ -117,11 +117,11 @@ public class GameTutorialManager : GameCtrlBase {
         this["text"].Set("点击右侧屏幕车辆会向右移动");
         this["step2Btn"].target.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
         {
-            StartCoroutine(Step2());
+            StartCoroutine(RightTurnStep());
         }));
     }
 
-    IEnumerator Step2()
+    IEnumerator RightTurnStep()
     {
         MainGameUICtrl.instance.TurnRight();
         Time.timeScale = 1;
@@ -158,7 +158,7 @@ public class GameTutorialManager : GameCtrlBase {
         Close();
     }
 
-    private void ShowStep3()
+    private void ShowMagnetStep()
     {
         GameAudioManager.PlayAudio("gametutorial7");
         this["common"].target.gameObject.SetActive(true);
@@ -168,11 +168,11 @@ public class GameTutorialManager : GameCtrlBase {
         this["text"].Set("不要放过任何一个游戏币，快试试磁铁道具");
         this["step7Btn"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
         {
-            Step3();
+            MagnetStep();
         }));
     }
 
-    private void Step3()
+    private void MagnetStep()
     {
         Time.timeScale = 1;
         MainGameUICtrl.instance.Magnet(false);
@@ -187,7 +187,7 @@ public class GameTutorialManager : GameCtrlBase {
     /// Unlike the other steps, this one has no button: it runs at normal speed with the mask
     /// hidden, shows its message for 2 s of game time and then closes.
     /// </summary>
-    IEnumerator ShowStep4()
+    IEnumerator ShowCoinStep()
     {
         Time.timeScale = 1;
         this["step8"].target.gameObject.SetActive(true);
@@ -200,7 +200,7 @@ public class GameTutorialManager : GameCtrlBase {
         Close();
     }
 
-    private void ShowStep5()
+    private void ShowNitroStep()
     {
         GameAudioManager.PlayAudio("gametutorial9");
         this["common"].target.gameObject.SetActive(true);
@@ -210,23 +210,23 @@ public class GameTutorialManager : GameCtrlBase {
         this["text"].Set("试试氮气，它会让你快到不可思议");
         this["step9Btn"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
         {
-            Step5();
+            NitroStep();
         }));
     }
 
-    private void Step5()
+    private void NitroStep()
     {
         Time.timeScale = 1;
         MainGameUICtrl.instance.NOS(false);
         this["step9"].target.gameObject.SetActive(false);
         this["mask"].target.gameObject.SetActive(false);
-        // The UI's mask2 is turned off through Set here, whereas Step3 deactivates mask1's
+        // The UI's mask2 is turned off through Set here, whereas MagnetStep deactivates mask1's
         // GameObject directly.
         MainGameUICtrl.instance["mask2"].Set(false);
         Close();
     }
 
-    private void ShowStep6()
+    private void ShowRepairStep()
     {
         GameAudioManager.PlayAudio("gametutorial10");
         this["common"].target.gameObject.SetActive(true);
@@ -236,11 +236,11 @@ public class GameTutorialManager : GameCtrlBase {
         this["text"].Set("赛车快要散架了，你必须赶快修理它");
         this["step10Btn"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
         {
-            Step6();
+            RepairStep();
         }));
     }
 
-    private void Step6()
+    private void RepairStep()
     {
         Time.timeScale = 1;
         MainGameUICtrl.instance.Fix(false);
