@@ -49,14 +49,13 @@ public class CarAICtrl : CarBase
 		base.SetUpCar(true, this.isBoss, this.isSpEnemy, false, this.stCarInfo, this.aiType);
 		this.tic = TargetIconCtrl.OpenTargetIcon(GameManager.instance["minimaproot"].target.gameObject, this);
 		base.tag = "CarAI";
-		Transform[] componentsInChildren = base.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in componentsInChildren)
+		foreach (Transform child in base.GetComponentsInChildren<Transform>())
 		{
-			transform.gameObject.layer = LayerMask.NameToLayer("CarAI");
+			child.gameObject.layer = LayerMask.NameToLayer("CarAI");
 		}
 		base.gameObject.layer = LayerMask.NameToLayer("CarAI");
 		SysCarHighModelColorSettings sysCarHighModelColorSettings = CarColorSettingManager.InitCarHighModelColorSetting(this.stCarInfo.id);
-		string[] map = new string[]
+		string[] colors = new string[]
 		{
 			sysCarHighModelColorSettings.color1,
 			sysCarHighModelColorSettings.color2,
@@ -64,7 +63,7 @@ public class CarAICtrl : CarBase
 			sysCarHighModelColorSettings.color4,
 			sysCarHighModelColorSettings.color5
 		};
-		Tools.ChangeCarHighModelColor1(base.gameObject, null, map, Random.Range(0, 5));
+		Tools.ChangeCarHighModelColor1(base.gameObject, null, colors, Random.Range(0, 5));
 		Tools.ChangeCarShader(this);
 		base.StartCoroutine(this.DisablePathFindingOnStart());
 	}

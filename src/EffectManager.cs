@@ -42,14 +42,14 @@ public class EffectManager : GameCtrlBase {
         // 玻璃颜色
         Color col = Color.white;
         // 玻璃碎透明材质
-        Shader carGlassSada = Shader.Find("Transparent/Diffuse");
+        Shader carGlassShader = Shader.Find("Transparent/Diffuse");
         for (int i = 0; i < mats.Length; i++) {
             // Any material whose name contains "boli" gets the cracked-glass texture, a white tint
             // and the transparent shader.
             if (mats[i].name.Contains("boli")) {
                 mats[i].mainTexture = tex;
                 mats[i].SetColor("_Color", col);
-                mats[i].shader = carGlassSada;
+                mats[i].shader = carGlassShader;
             }
         }
     }
@@ -79,25 +79,25 @@ public class EffectManager : GameCtrlBase {
         // 玻璃碎材质
         Texture2D tex = Resources.Load<Texture2D>("Effects/cardeadglass");
         // 颜色
-        Color colbang0 = new Color(1f, 1f, 1f);
-        Color colbang1 = new Color(200f / 255f, 200f / 255f, 200f / 255f);
+        Color bodyColor = new Color(1f, 1f, 1f);
+        Color glassColor = new Color(200f / 255f, 200f / 255f, 200f / 255f);
         // 玻璃碎透明材质
-        Shader carGlassSada = Shader.Find("Transparent/Diffuse");
+        Shader carGlassShader = Shader.Find("Transparent/Diffuse");
 
         for (int i = 0; i < mats.Length; i++) {
             if (mats[i].name.StartsWith("cheshen1")) {
-                colbang0 = mats[i].GetColor("_MainColor");
+                bodyColor = mats[i].GetColor("_MainColor");
                 // Each channel drops by 0.15 with no lower clamp, so (0.8, 0.5, 0.3) becomes
                 // (0.65, 0.35, 0.15), and a channel under 0.15 goes negative.
-                colbang0.r -= 0.15f;
-                colbang0.g -= 0.15f;
-                colbang0.b -= 0.15f;
-                mats[i].SetColor("_MainColor", colbang0);
+                bodyColor.r -= 0.15f;
+                bodyColor.g -= 0.15f;
+                bodyColor.b -= 0.15f;
+                mats[i].SetColor("_MainColor", bodyColor);
             }
             else if (mats[i].name.StartsWith("boli") || mats[i].name.StartsWith("chedeng1")) {
                 mats[i].mainTexture = tex;
-                mats[i].shader = carGlassSada;
-                mats[i].SetColor("_Color", colbang1);
+                mats[i].shader = carGlassShader;
+                mats[i].SetColor("_Color", glassColor);
             }
         }
     }

@@ -15,13 +15,13 @@ public class MainMapUICtrl : GameCtrlBase {
     public bool smallMenu = false;
     private int rotationSpeed = 50;
     private bool isFirst = true;
-    public static GameObject OpenMainMapUICtrl(GameObject parent, System.Action onPurchesd)
+    public static GameObject OpenMainMapUICtrl(GameObject parent, System.Action onClose)
     {
         GameObject go = NGUITools.AddChild(parent, Resources.Load<GameObject>("MainMapUI/MainMapUIPanel"));
         go.name = "MainMapUIPanel";
-        MainMapUICtrl _mainShopUICtrl = go.GetComponent<MainMapUICtrl>();
-        _mainShopUICtrl.onClose = onPurchesd;
-        _mainShopUICtrl.Init();
+        MainMapUICtrl _mainMapUICtrl = go.GetComponent<MainMapUICtrl>();
+        _mainMapUICtrl.onClose = onClose;
+        _mainMapUICtrl.Init();
         return go;
     }
     protected override void Init()
@@ -312,10 +312,10 @@ public class MainMapUICtrl : GameCtrlBase {
                 GameObject.Destroy(temp);
             }
         }
-            StMapInfo[] rankCount = LocalDataService.GetAllStMapInfo();
-            for (int i = 0; i < rankCount.Length - 1; i++)
+            StMapInfo[] stMapInfos = LocalDataService.GetAllStMapInfo();
+            for (int i = 0; i < stMapInfos.Length - 1; i++)
             {
-                MapChildLevel.OpenMapChildCtrl(this["maprank"].target.gameObject, rankCount[i + 1], SelectLevel);
+                MapChildLevel.OpenMapChildCtrl(this["maprank"].target.gameObject, stMapInfos[i + 1], SelectLevel);
             }
 
 		    levelId = selectmapId;

@@ -6,15 +6,15 @@ public class RankChild : GameCtrlBase
     StMileageRank mileageRank;
     public static GameObject OpenRankChild(GameObject _parent, StFightPointRank _fightPointRank = null, StMileageRank _mileageRank = null)
     {
-        GameObject RankChild = NGUITools.AddChild(_parent, (GameObject)Resources.Load("MainMenuUI/RankChild"));
-        RankChild.name = "RankChild";
+        GameObject go = NGUITools.AddChild(_parent, (GameObject)Resources.Load("MainMenuUI/RankChild"));
+        go.name = "RankChild";
 
-        RankChild rc = RankChild.GetComponent<RankChild>();
+        RankChild rc = go.GetComponent<RankChild>();
         rc.fightPointRank = _fightPointRank;
         rc.mileageRank = _mileageRank;
         rc.Init();
        
-        return RankChild;
+        return go;
     }
 
     protected override void Init()

@@ -9,15 +9,15 @@ public class RankManager : GameCtrlBase
 
 	public static GameObject OpenRankPanel(GameObject _parent, Action _onClose)
     {
-        GameObject RankManager = NGUITools.AddChild(_parent, (GameObject)Resources.Load("MainMenuUI/RankPanel"));
-        RankManager.name = "RankPanel";
+        GameObject go = NGUITools.AddChild(_parent, (GameObject)Resources.Load("MainMenuUI/RankPanel"));
+        go.name = "RankPanel";
 
-        RankManager rm = RankManager.GetComponent<RankManager>();
+        RankManager rm = go.GetComponent<RankManager>();
         rm.onClose = _onClose;
 
         rm.Init();
 
-        return RankManager;
+        return go;
     }
 
     protected override void Init()

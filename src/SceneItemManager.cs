@@ -62,7 +62,7 @@ public class SceneItemManager : GameCtrlBase
         {
             if (tf != transform)
             {
-                GameObject speedzone = NGUITools.AddChild(tf.gameObject,
+                NGUITools.AddChild(tf.gameObject,
                     Resources.Load<GameObject>("Scene/Items/SpeedUpZone"));
             }
         }
@@ -75,7 +75,7 @@ public class SceneItemManager : GameCtrlBase
         {
             if (tf != transform)
             {
-                GameObject speedzone = NGUITools.AddChild(tf.gameObject,
+                NGUITools.AddChild(tf.gameObject,
                     Resources.Load<GameObject>("Scene/Items/OilBarrel"));
             }
         }

@@ -6,14 +6,14 @@ public class SelectRoleUICtrl : GameCtrlBase
 	int roleId;
     public static GameObject OpenSelectRoleUICtrl(GameObject parent, Action onClose)
     {
-        GameObject SelectRoleUICtrl = NGUITools.AddChild(parent, (GameObject)Resources.Load("MainRoleUI/RoleUIpanel"));
-        SelectRoleUICtrl.name = "RoleUIPanel";
+        GameObject go = NGUITools.AddChild(parent, (GameObject)Resources.Load("MainRoleUI/RoleUIpanel"));
+        go.name = "RoleUIPanel";
 
-		SelectRoleUICtrl hc = SelectRoleUICtrl.GetComponent<SelectRoleUICtrl>();
-        hc.onClose = onClose;
-        hc.Init();
+		SelectRoleUICtrl ctrl = go.GetComponent<SelectRoleUICtrl>();
+        ctrl.onClose = onClose;
+        ctrl.Init();
 
-        return SelectRoleUICtrl;
+        return go;
     }
 
 

@@ -11,13 +11,13 @@ public class SetChild : GameCtrlBase
 
     public static GameObject OpenSetChildCtrl(GameObject parent)
     {
-        GameObject SetChild = NGUITools.AddChild(parent, (GameObject)Resources.Load("MainMenuUI/SetChild"));
-        SetChild.name = "SetChild";
+        GameObject go = NGUITools.AddChild(parent, (GameObject)Resources.Load("MainMenuUI/SetChild"));
+        go.name = "SetChild";
 
-        SetChild sca = SetChild.GetComponent<SetChild>();
-        sca.Init();
+        SetChild ctrl = go.GetComponent<SetChild>();
+        ctrl.Init();
 
-        return SetChild;
+        return go;
     }
 
     protected override void Init()

@@ -12,14 +12,14 @@ public class ShopUI : GameCtrlBase
     /// <param name="onClose"></param>
     public static GameObject OpenShoppUICtrl(GameObject parent, Action onClose)
     {
-        GameObject ShopUI = NGUITools.AddChild(parent, (GameObject)Resources.Load("MainMenuUI/ShoppingUI"));
-        ShopUI.name = "ShopUI";
+        GameObject go = NGUITools.AddChild(parent, (GameObject)Resources.Load("MainMenuUI/ShoppingUI"));
+        go.name = "ShopUI";
 
-        ShopUI ms = ShopUI.GetComponent<ShopUI>();
-        ms.onClose = onClose;
-        ms.Init();
+        ShopUI ctrl = go.GetComponent<ShopUI>();
+        ctrl.onClose = onClose;
+        ctrl.Init();
 
-        return ShopUI;
+        return go;
     }
 
     protected override void Init()

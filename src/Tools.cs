@@ -291,14 +291,14 @@ public class Tools : MonoBehaviour
 	{
 		List<string[]>  result = ParseStringToCarColors(colors[index]);
 		
-		Transform[] gos = car.GetComponentsInChildren<Transform>();
+		Transform[] children = car.GetComponentsInChildren<Transform>();
 		
 		Transform cheshen = null;
-		foreach(Transform go in gos)
+		foreach(Transform child in children)
 		{
-			if(go.name.Equals("cheshen"))
+			if(child.name.Equals("cheshen"))
 			{
-				cheshen = go;
+				cheshen = child;
 			}
 		}
 		
@@ -334,14 +334,14 @@ public class Tools : MonoBehaviour
 	{
 		List<string[]>  result = ParseStringToCarColors(colors[index]);
 		
-		Transform[] gos = car.GetComponentsInChildren<Transform>();
+		Transform[] children = car.GetComponentsInChildren<Transform>();
 		
 		Transform cheshen = null;
-		foreach(Transform go in gos)
+		foreach(Transform child in children)
 		{
-			if(go.name.Equals("cheshen"))
+			if(child.name.Equals("cheshen"))
 			{
-				cheshen = go;
+				cheshen = child;
 			}
 		}
 		
@@ -401,14 +401,14 @@ public class Tools : MonoBehaviour
 	{
 		List<string[]>  result = ParseStringToCarColors(colors[index]);
 		
-		Transform[] gos = car.GetComponentsInChildren<Transform>();
+		Transform[] children = car.GetComponentsInChildren<Transform>();
 		
 		Transform cheshen = null;
-		foreach(Transform go in gos)
+		foreach(Transform child in children)
 		{
-			if(go.name.Equals("cheshen"))
+			if(child.name.Equals("cheshen"))
 			{
-				cheshen = go;
+				cheshen = child;
 			}
 		}
 		
@@ -434,14 +434,14 @@ public class Tools : MonoBehaviour
 	/// </summary>
 	public static void ChangeCarShader(CarBase car)
 	{
-		Transform[] gos = car.GetComponentsInChildren<Transform>();
+		Transform[] children = car.GetComponentsInChildren<Transform>();
 		
 		Transform cheshen = null;
-		foreach(Transform go in gos)
+		foreach(Transform child in children)
 		{
-			if(go.name.Equals("cheshen"))
+			if(child.name.Equals("cheshen"))
 			{
-				cheshen = go;
+				cheshen = child;
 			}
 		}
 		

@@ -21,7 +21,7 @@ public class UIManager : GameCtrlBase
 	
 	public GameObject ui;
 	
-	private DateTime dt1;
+	private DateTime leaveTime;
 	
 	private int rewardTime = 60;
 	private int rewardSp = 60;
@@ -176,13 +176,13 @@ public class UIManager : GameCtrlBase
 	private void UpdateSpTime()
 	{
 		if (!playerInfo.sptime.Equals (string.Empty)) {
-			dt1 = Convert.ToDateTime (playerInfo.sptime);
+			leaveTime = Convert.ToDateTime (playerInfo.sptime);
 		} else {
-			dt1 = DateTime.Now;
+			leaveTime = DateTime.Now;
 		}
 		// Grants one stamina per whole minute since the saved leaving time, capped at 99: after 30
 		// minutes, sp 50 becomes 80 and sp 80 becomes 99. An empty sptime gives 0 minutes.
-		rewardSp = (int)DateTime.Now.Subtract (dt1).TotalMinutes;
+		rewardSp = (int)DateTime.Now.Subtract (leaveTime).TotalMinutes;
 		if (rewardSp > 0 && playerInfo.sp < 99) {
 			if (rewardSp + playerInfo.sp > 99) {
 				playerInfo.sp = 99;
