@@ -22,7 +22,7 @@ public class EnemyInfoCtrl : GameCtrlBase {
     private PlayerInfo playerInfo;
 
     //主角或敌人的等级
-    private int temp;
+    private int level;
 
     /// <summary>
     /// For rivals, carId must parse as an integer, and so must roleId for bosses; _isNormal is read
@@ -85,8 +85,8 @@ public class EnemyInfoCtrl : GameCtrlBase {
                 }
                 // A boss is 5 to 9 levels above the player, so a level-3 player sees LV.08 to
                 // LV.12, with one-digit levels padded by a zero.
-                temp = Random.Range(dyRoleInfo.level + 5, dyRoleInfo.level + 10);
-                this["roleLevel"].Set(temp >= 10 ? "LV." + temp : "LV." + "0" + temp);
+                level = Random.Range(dyRoleInfo.level + 5, dyRoleInfo.level + 10);
+                this["roleLevel"].Set(level >= 10 ? "LV." + level : "LV." + "0" + level);
                 this["car"].Set(stCarInfo.soul);
                 this["carName"].Set(string.Format("{0}+{1}", stCarInfo.name, Random.Range(3,10)));
             }
@@ -108,8 +108,8 @@ public class EnemyInfoCtrl : GameCtrlBase {
                 }
                 else
                 {
-                    temp = Random.Range(dyRoleInfo.level, dyRoleInfo.level + 2);
-                    this["roleLevel"].Set(temp >= 10 ? "LV." + temp : "LV." + "0" + temp);
+                    level = Random.Range(dyRoleInfo.level, dyRoleInfo.level + 2);
+                    this["roleLevel"].Set(level >= 10 ? "LV." + level : "LV." + "0" + level);
                 }
                 this["car"].Set(stCarInfo.soul);
                 this["carName"].Set(string.Format("{0}+{1}", stCarInfo.name, Random.Range(1, 5)));

@@ -58,15 +58,15 @@ public class MainConfigureUI : GameCtrlBase
         this["cityenname"].Set(stmap.cityname);
         this["cityname"].Set(stmap.cityname);
         this["levelname"].Set(string.Format("{0}.{1}", stmap.id - 1, stmap.title));
-        StCarInfo stCarInfoById = LocalDataService.GetStCarInfoById(stmap.st_carid);
-        this["caricon"].Set(stCarInfoById.soul);
+        StCarInfo stCarInfo = LocalDataService.GetStCarInfoById(stmap.st_carid);
+        this["caricon"].Set(stCarInfo.soul);
         if (UIManager.instance.playerInfo.language.Equals("中文"))
         {
-            this["carname"].Set(stCarInfoById.name);
+            this["carname"].Set(stCarInfo.name);
         }
         else
         {
-            this["carname"].Set(stCarInfoById.enname);
+            this["carname"].Set(stCarInfo.enname);
         }
         if (stmap.carlevel != 0)
         {

@@ -720,16 +720,16 @@ public class MainGameUICtrl : GameCtrlBase
         switch (GameManager.stRoleInfo.skill1)
         {
             case 1:
-                this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(Dash)));
+                this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(Dash));
                 break;
             case 2:
-                this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(SpeedUp)));
+                this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(SpeedUp));
                 break;
             case 3:
-				this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(delegate { Freeze(); })));
+				this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(delegate { Freeze(); }));
                 break;
             case 4:
-                this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(Shield)));
+                this["skill"].target.GetComponent<UIButton>().onClick.Add(new EventDelegate(Shield));
                 break;
         }
     }
